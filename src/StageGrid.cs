@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
+using game.define;
 
 /// <summary>
 /// Pages levels 12 at a time. listItem must hold at least 12 slots.

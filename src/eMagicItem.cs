@@ -1,0 +1,6 @@
+public enum eMagicItem
+{
+    extracard,
+    jokercard,
+    multiplier,
+}

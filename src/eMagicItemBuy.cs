@@ -1,0 +1,6 @@
+public enum eMagicItemBuy
+{
+    ad_only,
+    ads,
+    coin,
+}
