@@ -32,6 +32,12 @@ namespace DoozyUI
     {
         static readonly List<NavigationPointerData> history = new List<NavigationPointerData>();
 
+        // The history belongs to the scene's UI: a new scene starts with none.
+        static UINavigation()
+        {
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => history.Clear();
+        }
+
         public static int HistoryCount => history.Count;
 
         public static void UpdateTheNavigationHistory(NavigationPointerData data, bool backButtonPressed = false)

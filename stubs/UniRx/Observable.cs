@@ -59,15 +59,20 @@ namespace UniRx
         }
     }
 
-    // Ticks a callback on each engine frame until disposed.
+    // Ticks a callback on each engine frame after the one it was made in, until disposed.
     sealed class FrameTicker : IDisposable
     {
         readonly Action tick;
 
         public FrameTicker(Action tick)
         {
-            this.tick = tick;
-            EngineLoop.updated += tick;
+            var frame = Time.frameCount;
+            this.tick = () =>
+            {
+                if (Time.frameCount > frame)
+                    tick();
+            };
+            EngineLoop.updated += this.tick;
         }
 
         public void Dispose() => EngineLoop.updated -= tick;

@@ -26,8 +26,10 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
 
         // The host registers the prefabs a Unity build would hold under Resources.
-        public static void Register(string path, Object asset)
+        public static void Register(string path, GameObject asset)
         {
+            asset.isAsset = true;
+            GameObject.all.Remove(asset);
             prefabs[path] = asset;
         }
 

@@ -5,7 +5,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine.SceneManagement;
+
+[assembly: InternalsVisibleTo("Player")]
 
 namespace UnityEngine
 {

@@ -14,6 +14,8 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal readonly List<IDisposable> disposeOnDestroy = new List<IDisposable>();
         internal bool dontDestroyOnLoad;
+        // A prefab held by Resources: outside every scene, its scripts never run.
+        internal bool isAsset;
 
         public string tag { get; set; } = "Untagged";
 
@@ -42,7 +44,7 @@ namespace UnityEngine
             transform.SetParent(parent);
         }
 
-        public bool activeInHierarchy => !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => !destroyed && !isAsset && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public GameObject gameObject => this;
 

@@ -82,6 +82,8 @@ namespace UnityEngine
 
         static GameObject CopyObject(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
+            // Taken first: the copy may be made under the source itself.
+            var children = source.transform.children.ToList();
             var copy = new GameObject(source.name, source.activeSelf, parent);
             copy.tag = source.tag;
             copy.transform.localPosition = source.transform.localPosition;
@@ -98,7 +100,7 @@ namespace UnityEngine
                 map[component] = clone;
             }
 
-            foreach (var child in source.transform.children.ToList())
+            foreach (var child in children)
                 CopyObject(child.gameObject, copy.transform, map);
 
             return copy;
