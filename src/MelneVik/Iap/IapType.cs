@@ -1,0 +1,7 @@
+namespace MelneVik.Iap
+{
+	public enum IapType
+	{
+		Official,
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine.Purchasing;
+
+namespace MelneVik.Iap
+{
+	public delegate void VerifyPeceiptResultOfficial(Product product, bool result);
+}
