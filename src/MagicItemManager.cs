@@ -55,8 +55,8 @@ public class MagicItemManager : Singleton<MagicItemManager>
     }
 
     /// <summary>
-    /// An item already held returns true with no charge. ad_only grants it with no coin check.
-    /// Otherwise the price is taken through UseCoin, and false means nothing was added.
+    /// An item already held returns true with no charge. ad_only and ads (a watched ad) grant it with
+    /// no coin check. Otherwise the price is taken through UseCoin, and false means nothing was added.
     /// </summary>
     public bool TryAddItem(eMagicItem item, eMagicItemBuy buyType)
     {
@@ -65,14 +65,14 @@ public class MagicItemManager : Singleton<MagicItemManager>
             return true;
         }
         
-        //if only ad
-        if (buyType == eMagicItemBuy.ad_only)
+        //if ad
+        if (buyType == eMagicItemBuy.ad_only || buyType == eMagicItemBuy.ads)
         {
             AddItem(item);
             return true;
         }
 
-        //adsOrCoin
+        //coin
 
         var price = GetPrice(item);
         if (CommonUtil.UseCoin(price))

@@ -1,5 +1,6 @@
 using System;
 using DoozyUI;
+using game.define;
 using UniRx;
 using UnityEngine;
 using Object = UnityEngine.Object;

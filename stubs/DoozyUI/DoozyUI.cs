@@ -1,6 +1,6 @@
 // Stand-in for DoozyUI (a Unity asset-store UI package): a UI element is the GameObject named after it; showing it
 // activates that object, hiding it deactivates it. The navigation history records what each step showed and hid;
-// Back undoes the last step. UIToggle fires OnClickToggleOn/Off on a user click only.
+// Back undoes the last step, or publishes MsgEmptyBack when there is none. UIToggle fires OnClickToggleOn/Off on a user click only.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -9,6 +9,11 @@ using UnityEngine.EventSystems;
 
 namespace DoozyUI
 {
+    // The back key pressed with nothing left to go back to.
+    public class MsgEmptyBack
+    {
+    }
+
     public class NavigationPointer
     {
         public string category;
@@ -110,12 +115,14 @@ namespace DoozyUI
                 backButtonDisabled--;
         }
 
-        // The back key (or a Back button): one step back in the navigation history, unless disabled.
+        // The back key (or a Back button): one step back in the navigation history, unless disabled. With no step
+        // left, it publishes MsgEmptyBack.
         public static void BackButtonEvent()
         {
             if (backButtonDisabled > 0)
                 return;
-            UINavigation.Back();
+            if (!UINavigation.Back())
+                UniRx.MessageBroker.Default.Publish(new MsgEmptyBack());
         }
     }
 

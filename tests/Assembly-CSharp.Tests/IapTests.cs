@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using game.define;
 using MelneVik.Iap;
 using Player;
@@ -13,22 +11,6 @@ namespace Tests
 {
     public class IapTests
     {
-        static string Printed(Action action)
-        {
-            var saved = Console.Out;
-            var writer = new StringWriter();
-            Console.SetOut(writer);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(saved);
-            }
-            return writer.ToString();
-        }
-
         [Fact]
         public void JewelPack_UnpaidLeavesTheJewelsAndHidesTheIndicatorAgain()
         {
@@ -74,8 +56,7 @@ namespace Tests
             c_data.loadLocalGameData();
             Assert.Equal(120, GLOBAL_SM.JewelCnt);
             Assert.Equal(1, PlayerPrefs.GetInt(nameof(UserDataManager.PurchaseNoads), 0));
-            user.PurchaseNoads.Value = false;
-            user.Save();
+            UndoNoAds();
         }
 
         [Fact]
@@ -99,8 +80,7 @@ namespace Tests
                 StoreAnswers.Owned.Clear();
             }
             Assert.True(user.PurchaseNoads.Value);
-            user.PurchaseNoads.Value = false;
-            user.Save();
+            UndoNoAds();
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Player;
 using UnityEngine;
@@ -20,6 +21,14 @@ namespace Tests
             Run("wait 0.1");
         }
 
+        // No-ads not bought: a purchase in a test is undone, and interstitials are on again.
+        public static void UndoNoAds()
+        {
+            Singleton<UserDataManager>.Instance.PurchaseNoads.Value = false;
+            Singleton<UserDataManager>.Instance.Save();
+            Singleton<AdNetworkManager>.Instance.EnableInterstitial.Value = true;
+        }
+
         public static void Run(string command) => Assert.Equal("", Host.Execute(command));
 
         public static void Click(string path) => Run("click " + path);
@@ -27,6 +36,31 @@ namespace Tests
         public static bool Shown(string path) => Host.Find(path) != null;
 
         public static string TextOf(string path) => Host.Find(path).GetComponent<Text>().text;
+
+        // What the program printed while the action ran (the stand-ins of device and ad services print).
+        public static string Printed(Action action)
+        {
+            var saved = Console.Out;
+            var writer = new StringWriter();
+            Console.SetOut(writer);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(saved);
+            }
+            return writer.ToString();
+        }
+
+        // Lets simulated time pass until a reward ad is ready (ads reload some seconds after one was shown).
+        public static void WaitForRewardAd()
+        {
+            for (int i = 0; i < 30 && !Singleton<AdNetworkManager>.Instance.IsLoadedReward.Value; i++)
+                Run("wait 1");
+            Assert.True(Singleton<AdNetworkManager>.Instance.IsLoadedReward.Value);
+        }
 
         public static int ActiveChildren(string path) =>
             Host.Find(path).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);

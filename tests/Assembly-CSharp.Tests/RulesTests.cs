@@ -63,7 +63,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TryAddItem_ChargesCoinsOnceAndAdsOnlyForFree()
+        public void TryAddItem_ChargesCoinsOnceAndAdsNothing()
         {
             var items = Singleton<MagicItemManager>.Instance;
             items.Clear();
@@ -79,6 +79,9 @@ namespace Tests
 
             Assert.True(items.TryAddItem(eMagicItem.multiplier, eMagicItemBuy.ad_only));
             Assert.True(items.HasItem(eMagicItem.multiplier));
+            Assert.True(items.TryAddItem(eMagicItem.jokercard, eMagicItemBuy.ads));
+            Assert.True(items.HasItem(eMagicItem.jokercard));
+            Assert.Equal(0, GLOBAL_SM.coinCnt);
             items.Clear();
         }
 
