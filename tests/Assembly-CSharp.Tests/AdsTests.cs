@@ -100,6 +100,7 @@ namespace Tests
             var items = Singleton<MagicItemManager>.Instance;
             items.Clear();
             GLOBAL_SM.coinCnt = 3000;
+            GLOBAL_SM.select_level = 1;
             Load();
             WaitForRewardAd();
             Click("Stage1");

@@ -99,7 +99,6 @@ namespace Tests
         [Fact]
         public void DorreTo_RefusesAProductItDoesNotSell()
         {
-            Host.Start();
             bool? result = null;
             Singleton<DorreTo>.Instance.Purchase("jewel_9", r => result = r);
             Assert.False(result);

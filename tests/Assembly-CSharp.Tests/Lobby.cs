@@ -14,7 +14,6 @@ namespace Tests
         // Loads the lobby afresh; the daily bonus is marked as taken today unless a test wants it.
         public static void Load(bool dailyBonusTaken = true)
         {
-            Host.Start();
             if (dailyBonusTaken)
                 Singleton<UserDataManager>.Instance.AttenDateTime.Value = DateTime.Now;
             Run("scene LobbyScene2");

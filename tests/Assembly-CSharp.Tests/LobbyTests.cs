@@ -51,6 +51,7 @@ namespace Tests
         public void PlayScreen_ShowsTheLevelItsStarsAndItsMissions()
         {
             GLOBAL_SM.localGameInfo = Cleared(3, 3, 3, 3, 2);
+            GLOBAL_SM.select_level = 1;
             Load();
 
             Click("Stage5");
@@ -124,6 +125,7 @@ namespace Tests
             var items = Singleton<MagicItemManager>.Instance;
             items.Clear();
             GLOBAL_SM.coinCnt = 1000;
+            GLOBAL_SM.select_level = 1;
             Load();
             Click("Stage1");
 
