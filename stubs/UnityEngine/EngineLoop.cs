@@ -66,7 +66,17 @@ namespace UnityEngine
                     b.CallMessage("Update");
             }
 
-            updated?.Invoke();
+            foreach (var tick in updated?.GetInvocationList() ?? Array.Empty<Delegate>())
+            {
+                try
+                {
+                    ((Action)tick)();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
 
             foreach (var c in coroutines.ToList())
             {

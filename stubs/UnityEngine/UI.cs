@@ -12,7 +12,8 @@ namespace UnityEngine.EventSystems
 
     public static class ExecuteEvents
     {
-        // What a tap on the object does: every click handler on it runs, in component order.
+        // What a tap on the object does: every click handler on it runs, in component order; an exception is
+        // printed and the rest go on, as in Unity.
         public static bool Click(GameObject target)
         {
             var handled = false;
@@ -20,7 +21,14 @@ namespace UnityEngine.EventSystems
             {
                 if (handler is Behaviour b && !b.isActiveAndEnabled)
                     continue;
-                handler.OnPointerClick();
+                try
+                {
+                    handler.OnPointerClick();
+                }
+                catch (System.Exception e)
+                {
+                    Debug.LogException(e);
+                }
                 handled = true;
             }
             return handled;

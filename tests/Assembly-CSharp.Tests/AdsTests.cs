@@ -95,7 +95,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MagicItemPopup_SellsForAnAdOrForCoins()
+        public void MagicItemPopup_SellsForAnAdAndStaysOpenWhenCoinsAreShort()
         {
             var items = Singleton<MagicItemManager>.Instance;
             items.Clear();
@@ -118,14 +118,6 @@ namespace Tests
             Assert.True(Shown("CoinShop"));
             Run("back");
             Assert.True(Shown("MagicItemJokercard"));
-            Run("back");
-
-            Click("Itemextracard/BtnBuy");
-            Click("MagicItemExtracard/BtnBuy");
-            Assert.True(items.HasItem(eMagicItem.extracard));
-            Assert.Equal(0, GLOBAL_SM.coinCnt);
-            Assert.False(Shown("MagicItemExtracard"));
-            Assert.True(Shown("Play"));
             items.Clear();
         }
 

@@ -84,6 +84,15 @@ namespace Tests
         }
 
         [Fact]
+        public void Analytics_StartWithTheGameAndFacebookActivatesOnEachResume()
+        {
+            Load();
+            Assert.NotNull(Host.Find("GameAnalytics(Clone)"));
+            Assert.Contains("[FB] activate app", Printed(() => EngineLoop.Pause(false)));
+            Assert.DoesNotContain("[FB] activate app", Printed(() => EngineLoop.Pause(true)));
+        }
+
+        [Fact]
         public void StoreData_FindsProductsByTheirExactId()
         {
             Assert.Equal("solitaire_jewel_235", StoreData.GetById("jewel_235").google);

@@ -120,33 +120,65 @@ namespace Tests
         }
 
         [Fact]
-        public void MagicItem_OpensItsPopupUntilBoughtAndTooFewCoinsOpenTheCoinShop()
+        public void MagicItem_BoughtWithCoinsThroughItsPopupIsMarkedAndNotSoldAgain()
         {
             var items = Singleton<MagicItemManager>.Instance;
             items.Clear();
-            GLOBAL_SM.coinCnt = 1000;
+            GLOBAL_SM.coinCnt = 3600;
             GLOBAL_SM.select_level = 1;
             Load();
             Click("Stage1");
+            Run("wait 0.1");
+            Assert.True(Shown("Itemjokercard/Add"));
 
             Click("Itemjokercard/BtnBuy");
-            Assert.True(Shown("MagicItemJokercard"));
-            Run("back");
-
-            Assert.False(items.TryAddItem(eMagicItem.jokercard, eMagicItemBuy.coin));
+            Assert.Equal("3,600", TextOf("MagicItemJokercard/TextPrice"));
+            Click("MagicItemJokercard/BtnBuy");
             Run("wait 0.1");
-            Assert.True(Shown("CoinShop"));
-            Run("back");
 
-            GLOBAL_SM.coinCnt = 3600;
-            Assert.True(items.TryAddItem(eMagicItem.jokercard, eMagicItemBuy.coin));
-            Run("wait 0.1");
+            Assert.True(items.HasItem(eMagicItem.jokercard));
             Assert.Equal(0, GLOBAL_SM.coinCnt);
+            Assert.False(Shown("MagicItemJokercard"));
             Assert.True(Shown("Itemjokercard/Bought"));
             Assert.False(Shown("Itemjokercard/Add"));
             Click("Itemjokercard/BtnBuy");
             Assert.False(Shown("MagicItemJokercard"));
             items.Clear();
+        }
+
+        [Fact]
+        public void Settings_LinksOpenTheirPagesAndShareGoesToTheShareSheet()
+        {
+            Load();
+            Click("BtnSettings");
+
+            Assert.Contains("[OpenURL] https://games.example/app/policy/privacy.html", Printed(() => Click("BtnPrivacy")));
+            Assert.Contains("[OpenURL] https://play.google.com/store/apps/developer", Printed(() => Click("BtnMoreGame")));
+            Assert.Contains("[Share]", Printed(() => Click("BtnShare")));
+            Assert.Equal(Application.version, TextOf("Settings/TextVersion"));
+        }
+
+        [Fact]
+        public void MacBuild_DropsTheAndroidOnlyButtonsAndShowsItsOwnDailyBonus()
+        {
+            Application.platform = RuntimePlatform.OSXPlayer;
+            try
+            {
+                Singleton<UserDataManager>.Instance.AttenDateTime.Value = DateTime.MinValue;
+                Load(dailyBonusTaken: false);
+                Assert.True(Shown("DailyBonusOsx"));
+                Assert.False(Shown("DailyBonus"));
+                Click("DailyBonusOsx/BtnClose");
+                Assert.False(Shown("DailyBonusOsx"));
+
+                Click("BtnSettings");
+                Assert.Null(Host.Find("BtnMoreGame"));
+                Assert.False(Shown("BtnShare"));
+            }
+            finally
+            {
+                Application.platform = RuntimePlatform.Android;
+            }
         }
 
         [Fact]
@@ -186,6 +218,10 @@ namespace Tests
             user.AttenDateTime.Value = DateTime.MinValue;
             Load(dailyBonusTaken: false);
             Assert.True(Shown("DailyBonus"));
+            Run("wait 0.5");
+            Assert.Equal("gift_0", Host.Find("DailyBonus/Gift").GetComponent<Image>().sprite.name);
+            Run("wait 0.5");
+            Assert.Equal("gift_1", Host.Find("DailyBonus/Gift").GetComponent<Image>().sprite.name);
 
             user.AttenDateTime.Value = DateTime.Now.AddDays(-1);
             Load(dailyBonusTaken: false);
@@ -200,9 +236,15 @@ namespace Tests
         public void LevelSuccess_NextOpensTheNextLevelAndTheLastLevelOnlyCloses()
         {
             GLOBAL_SM.select_level = 3;
+            GLOBAL_SM.localGameInfo = Cleared(3, 3, 2);
+            GAME_STATE.CURRENT_SCORE = 12345;
+            GLOBAL_SM.rewardCnt = 150;
             Load();
             Singleton<LobbyUIManager>.Instance.Popup(eLobbyUI.LevelSuccess);
             Run("wait 0.1");
+            Assert.Equal("12,345", TextOf("LevelSuccess/TextScore"));
+            Assert.Equal("150", TextOf("LevelSuccess/TextRewardCoin"));
+            Assert.Equal(2, ActiveChildren("LevelSuccess/StarCount"));
             Assert.Equal("Next", TextOf("BtnNext/Text"));
             Click("BtnNext");
             Assert.Equal(4, GLOBAL_SM.select_level);
