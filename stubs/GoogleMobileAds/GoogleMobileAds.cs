@@ -40,10 +40,40 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class InterstitialAd
+    // What both kinds of ad share: loaded on the next frame after a load; shown (its events raised) on the next frame.
+    public abstract class StandInAd
+    {
+        bool loaded;
+
+        public string MediationAdapterClassName() => "AdMobAdapter";
+
+        public bool IsLoaded() => loaded;
+
+        protected void Load(Action raiseLoaded)
+        {
+            Observable.NextFrame().Subscribe(_ =>
+            {
+                loaded = true;
+                raiseLoaded();
+            });
+        }
+
+        protected void Present(string description, Action raiseShown)
+        {
+            if (!loaded)
+                return;
+            loaded = false;
+            Observable.NextFrame().Subscribe(_ =>
+            {
+                Console.WriteLine("[AdMob] " + description);
+                raiseShown();
+            });
+        }
+    }
+
+    public class InterstitialAd : StandInAd
     {
         readonly string adUnitId;
-        bool loaded;
 
         public InterstitialAd(string adUnitId)
         {
@@ -55,36 +85,17 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public string MediationAdapterClassName() => "AdMobAdapter";
+        public void LoadAd(AdRequest request) => Load(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
 
-        public bool IsLoaded() => loaded;
-
-        public void LoadAd(AdRequest request)
+        public void Show() => Present("interstitial shown " + adUnitId, () =>
         {
-            Observable.NextFrame().Subscribe(_ =>
-            {
-                loaded = true;
-                OnAdLoaded?.Invoke(this, EventArgs.Empty);
-            });
-        }
-
-        public void Show()
-        {
-            if (!loaded)
-                return;
-            loaded = false;
-            Observable.NextFrame().Subscribe(_ =>
-            {
-                Console.WriteLine("[AdMob] interstitial shown " + adUnitId);
-                OnAdOpening?.Invoke(this, EventArgs.Empty);
-                OnAdClosed?.Invoke(this, EventArgs.Empty);
-            });
-        }
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        });
     }
 
-    public class RewardBasedVideoAd
+    public class RewardBasedVideoAd : StandInAd
     {
-        bool loaded;
         string adUnitId;
 
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
@@ -95,32 +106,17 @@ namespace GoogleMobileAds.Api
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public string MediationAdapterClassName() => "AdMobAdapter";
-
-        public bool IsLoaded() => loaded;
-
         public void LoadAd(AdRequest request, string adUnitId)
         {
             this.adUnitId = adUnitId;
-            Observable.NextFrame().Subscribe(_ =>
-            {
-                loaded = true;
-                OnAdLoaded?.Invoke(this, EventArgs.Empty);
-            });
+            Load(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
         }
 
-        public void Show()
+        public void Show() => Present("reward ad shown " + adUnitId, () =>
         {
-            if (!loaded)
-                return;
-            loaded = false;
-            Observable.NextFrame().Subscribe(_ =>
-            {
-                Console.WriteLine("[AdMob] reward ad shown " + adUnitId);
-                OnAdOpening?.Invoke(this, EventArgs.Empty);
-                OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
-                OnAdClosed?.Invoke(this, EventArgs.Empty);
-            });
-        }
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        });
     }
 }
