@@ -58,8 +58,8 @@ public class StageGrid : MonoBehaviour
 	void OnClickRight()
 	{
 		var gameInfoCount = c_xmlLoad.GetGameInfoCount();
-		// Example: 30 levels give maxPage 2, covering indexes 24 to 29.
-		var maxPage = Mathf.FloorToInt(gameInfoCount / 12f);
+		// Example: 30 levels give maxPage 2, covering indexes 24 to 29; 24 levels give maxPage 1.
+		var maxPage = Mathf.FloorToInt((gameInfoCount - 1) / 12f);
 		if (page < maxPage)
 		{
 			SetPage(page + 1);

@@ -27,7 +27,8 @@ namespace Player
             EngineLoop.RunInitializeHooks(game, RuntimeInitializeLoadType.BeforeSceneLoad);
             SceneManager.LoadScene(Scenes.First);
             EngineLoop.RunInitializeHooks(game, RuntimeInitializeLoadType.AfterSceneLoad);
-            EngineLoop.Frame();
+            // The first frames: the scene's scripts start and the lobby settles.
+            EngineLoop.Run(0.1f);
         }
 
         public static void Quit() => EngineLoop.Quit();

@@ -48,6 +48,26 @@ namespace Tests
         }
 
         [Fact]
+        public void StageList_HasNoEmptyPageWhenTheLevelsFillTheLastOne()
+        {
+            var levels = c_xmlLoad.gameInfoObj;
+            c_xmlLoad.gameInfoObj = Enumerable.Range(0, 24).ToDictionary(i => i, i => levels[0]);
+            try
+            {
+                GLOBAL_SM.select_level = 1;
+                Load();
+                Click("BtnRight");
+                Click("BtnRight");
+                Assert.Equal("13", TextOf("Stage1/TextLevel"));
+                Assert.True(Shown("Stage12"));
+            }
+            finally
+            {
+                c_xmlLoad.gameInfoObj = levels;
+            }
+        }
+
+        [Fact]
         public void PlayScreen_ShowsTheLevelItsStarsAndItsMissions()
         {
             GLOBAL_SM.localGameInfo = Cleared(3, 3, 3, 3, 2);
