@@ -25,7 +25,8 @@ public static class c_data
         // A new install starts at level 1.
         GLOBAL_SM.max_level = PlayerPrefs.GetInt(KEY_MAX_LEVEL, 1);
         GLOBAL_SM.coinCnt = PlayerPrefs.GetInt(KEY_COIN, 0);
-        GLOBAL_SM.JewelCnt = PlayerPrefs.GetInt(KEY_JEWEL, 0);
+        // Kept masked, as GLOBAL_SM holds it.
+        GLOBAL_SM.jewelCnt = PlayerPrefs.GetInt(KEY_JEWEL, 0);
 
         for (int i = 0; i < SHOP.SHOP_PURCHASED.Length; i++)
         {
@@ -38,7 +39,7 @@ public static class c_data
         PlayerPrefs.SetString(KEY_GAME_INFO, JsonConvert.SerializeObject(GLOBAL_SM.localGameInfo));
         PlayerPrefs.SetInt(KEY_MAX_LEVEL, GLOBAL_SM.max_level);
         PlayerPrefs.SetInt(KEY_COIN, GLOBAL_SM.coinCnt);
-        PlayerPrefs.SetInt(KEY_JEWEL, GLOBAL_SM.JewelCnt);
+        PlayerPrefs.SetInt(KEY_JEWEL, GLOBAL_SM.jewelCnt);
 
         for (int i = 0; i < SHOP.SHOP_PURCHASED.Length; i++)
         {

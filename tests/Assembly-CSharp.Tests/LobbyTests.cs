@@ -194,11 +194,32 @@ namespace Tests
                 Click("BtnSettings");
                 Assert.Null(Host.Find("BtnMoreGame"));
                 Assert.False(Shown("BtnShare"));
+
+                typeof(StandloneScreen).GetMethod("RuntimeInit", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+                Assert.Equal(1280, Screen.width);
+                Assert.Equal(800, Screen.height);
             }
             finally
             {
                 Application.platform = RuntimePlatform.Android;
             }
+        }
+
+        [Fact]
+        public void Indicator_AnimatesTheLoadingFramesFromIncToDec()
+        {
+            Load();
+            Indicator.Inc();
+            Assert.True(Shown("Indicator/Loading"));
+            Run("wait 0.15");
+            Assert.Equal(1, ActiveChildren("Indicator/Loading"));
+            Assert.True(Shown("Loading/Frame0"));
+            Run("wait 0.1");
+            Assert.True(Shown("Loading/Frame1"));
+            Assert.False(Shown("Loading/Frame0"));
+
+            Indicator.Dec();
+            Assert.False(Shown("Indicator/Loading"));
         }
 
         [Fact]
