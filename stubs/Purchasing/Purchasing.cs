@@ -125,15 +125,11 @@ namespace UnityEngine.Purchasing
         public bool availableToPurchase => true;
 
         public string receipt { get; internal set; }
-
-        public bool hasReceipt => receipt != null;
     }
 
     public class ProductCollection
     {
         internal readonly List<Product> list = new List<Product>();
-
-        public Product[] all => list.ToArray();
 
         public Product WithID(string id) => list.FirstOrDefault(p => p.definition.id == id);
     }

@@ -311,9 +311,6 @@ namespace UniRx
     {
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext) =>
             source.Subscribe(Observable.Observer<T>(onNext, e => throw e, () => { }));
-
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action onCompleted) =>
-            source.Subscribe(Observable.Observer<T>(onNext, e => throw e, onCompleted));
     }
 
     public static class DisposableExtensions

@@ -102,8 +102,6 @@ namespace UniRx
         readonly List<IObserver<T>> observers = new List<IObserver<T>>();
         bool completed;
 
-        public bool HasObservers => observers.Count > 0;
-
         public void OnNext(T value)
         {
             foreach (var o in observers.ToList())

@@ -81,8 +81,6 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) => Values[key] = value;
 
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);

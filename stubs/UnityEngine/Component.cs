@@ -147,12 +147,6 @@ namespace UnityEngine
             coroutine.Step();
             return coroutine;
         }
-
-        public void StopAllCoroutines()
-        {
-            foreach (var coroutine in EngineLoop.coroutines.Where(c => c.owner == this))
-                coroutine.done = true;
-        }
     }
 
     public class YieldInstruction

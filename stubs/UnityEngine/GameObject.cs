@@ -23,10 +23,6 @@ namespace UnityEngine
 
         public Transform transform { get; }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components) : this(name, true, null)
         {
             foreach (var type in components)
@@ -45,8 +41,6 @@ namespace UnityEngine
         }
 
         public bool activeInHierarchy => !destroyed && !isAsset && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-
-        public GameObject gameObject => this;
 
         public void SetActive(bool value)
         {

@@ -6,7 +6,5 @@ namespace UnityEngine
     public static class JsonUtility
     {
         public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json);
-
-        public static string ToJson(object obj) => JsonConvert.SerializeObject(obj);
     }
 }
