@@ -13,9 +13,6 @@ namespace Tests
 {
     public class AdsTests
     {
-        static Dictionary<int, Dictionary<string, int>> Cleared(int count) =>
-            Enumerable.Range(0, count).ToDictionary(i => i, i => new Dictionary<string, int> { { "star", 3 } });
-
         [Fact]
         public void FreeCoinJewel_AlternatesJewelsAndCoinsWithACooldown()
         {
@@ -135,9 +132,9 @@ namespace Tests
                 Run("wait 11");
             });
 
-            GLOBAL_SM.localGameInfo = Cleared(3);
+            GLOBAL_SM.localGameInfo = Cleared(Enumerable.Repeat(3, 3).ToArray());
             Assert.DoesNotContain("interstitial shown", Condition());
-            GLOBAL_SM.localGameInfo = Cleared(4);
+            GLOBAL_SM.localGameInfo = Cleared(Enumerable.Repeat(3, 4).ToArray());
             Assert.Contains("interstitial shown", Condition());
             Assert.DoesNotContain("interstitial shown", Condition());
             Assert.Contains("interstitial shown", Condition());
@@ -173,7 +170,7 @@ namespace Tests
         {
             try
             {
-                GLOBAL_SM.localGameInfo = Cleared(12);
+                GLOBAL_SM.localGameInfo = Cleared(Enumerable.Repeat(3, 12).ToArray());
                 GLOBAL_SM.select_level = 12;
                 GAME_STATE.CURRENT_STATE = (int)GAME_STATE.eSTATE.WIN;
                 Assert.Contains("level_success", Printed(() => Load()));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Player;
@@ -27,6 +28,10 @@ namespace Tests
             Singleton<UserDataManager>.Instance.Save();
             Singleton<AdNetworkManager>.Instance.EnableInterstitial.Value = true;
         }
+
+        // Local progress with the given stars for levels 1, 2, ...
+        public static Dictionary<int, Dictionary<string, int>> Cleared(params int[] stars) =>
+            stars.Select((star, level) => (star, level)).ToDictionary(x => x.level, x => new Dictionary<string, int> { { "star", x.star } });
 
         public static void Run(string command) => Assert.Equal("", Host.Execute(command));
 

@@ -13,9 +13,6 @@ namespace Tests
 {
     public class LobbyTests
     {
-        static Dictionary<int, Dictionary<string, int>> Cleared(params int[] stars) =>
-            stars.Select((star, level) => (star, level)).ToDictionary(x => x.level, x => new Dictionary<string, int> { { "star", x.star } });
-
         static ConditionItem[] Rows() =>
             Host.Find("Play/Condition").transform.Cast<Transform>().Select(t => t.GetComponent<ConditionItem>()).ToArray();
 
