@@ -73,7 +73,9 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && v is long l ? (int)l : Values.TryGetValue(key, out v) && v is int i ? i : defaultValue;
+        // A value read back from the file is a long; one set since is an int.
+        public static int GetInt(string key, int defaultValue = 0) =>
+            Values.TryGetValue(key, out var v) && (v is long || v is int) ? System.Convert.ToInt32(v) : defaultValue;
 
         public static void SetInt(string key, int value) => Values[key] = value;
 
