@@ -1,4 +1,5 @@
 using UnityEngine;
+using game.define;
 
 /// <summary>
 /// A bomb obstacle counts down one per counted turn while active. At zero it stops the game, plays

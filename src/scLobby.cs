@@ -192,6 +192,8 @@ public class scLobby : MonoBehaviour {
 		GLOBAL_SM.bPopupAniStart = false;
 		
 		board_user_ranking = GameObject.Find("board_user_ranking");
+		btn_open = GameObject.Find("board_user_ranking/btn_open");
+		btn_close = GameObject.Find("board_user_ranking/btn_close");
 		// guestText exists only for players who were not logged in before, so it is hidden by name
 		// here.
 		if(GLOBAL_SM.bLogin_pre == true) {
@@ -2699,7 +2701,7 @@ public class scLobby : MonoBehaviour {
             }
 			if(GLOBAL_SM.bLogin == true)
 			{
-				if(c_xmlLoad.rankInfoObj.ContainsKey(i)==false) continue;
+				if(c_xmlLoad.rankInfoObj.ContainsKey(i*10+j)==false) continue;
 				
 				try 
 				{
@@ -3559,7 +3561,7 @@ public class scLobby : MonoBehaviour {
 		
 		if(n1 > GLOBAL_SM.max_levelzone) return;
 		
-		if(tooltipCtr.ContainsKey(n1 + "_" + (n2-1))) return;
+		if(tooltipCtr.ContainsKey((n1 < 10 ? "0" : "") + n1 + "_" + (n2-1))) return;
 		// The zone is padded to two digits so onStart can read it with Substring(0, 2).
 		if(n1 < 10)
 			tooltipCtr.Add("0" + n1 + "_" + (n2-1), true);

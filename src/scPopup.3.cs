@@ -58,6 +58,7 @@ public partial class scPopup : MonoBehaviour
 					AudioController.Play (SOUND_TYPE.LOBBY_BGM);
 				}
 			}
+			SoundHelper.Save ();
 		}
 		else if(m_tag.ToString().Contains("setting_bgoff")){
 			if(game.define.GLOBAL_SM.BG_ON == true){

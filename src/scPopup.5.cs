@@ -832,7 +832,7 @@ public partial class scPopup : MonoBehaviour
             c_xmlLoad.getThanksXML(www.text);
 
             scLobby.setCoin(game.define.GLOBAL_SM.coinCnt);
-            scLobby.setJewel(game.define.GLOBAL_SM.jewelCnt);
+            scLobby.setJewel(EncryptedPlayerPrefs.decodingInt(game.define.GLOBAL_SM.jewelCnt));
             // A Thanks_State of 1 shows the reward popup, and any other value shows the info
             // popup. bThanks_Reward is cleared either way.
             if (game.define.GLOBAL_SM.Thanks_State == 1)
@@ -871,7 +871,7 @@ public partial class scPopup : MonoBehaviour
             c_xmlLoad.getThanksXML(https.Response.DataAsText);
 
             scLobby.setCoin(game.define.GLOBAL_SM.coinCnt);
-            scLobby.setJewel(game.define.GLOBAL_SM.jewelCnt);
+            scLobby.setJewel(EncryptedPlayerPrefs.decodingInt(game.define.GLOBAL_SM.jewelCnt));
             if (game.define.GLOBAL_SM.Thanks_State == 1)
             {
                 DrawThanksRewardpopup();

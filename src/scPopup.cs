@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using game.define;
 using Data.Storage;
+using GameInfo = Data.Storage.GameInfo;
 using BestHTTP;
 
 public partial class scPopup : MonoBehaviour {
@@ -473,8 +474,8 @@ public partial class scPopup : MonoBehaviour {
     }
 
     /// <summary>
-    /// Marks the pending network action as a purchase so that a retry knows what to resend. The
-    /// response is awaited but never read.
+    /// Marks the pending network action as a purchase so that a retry knows what to resend, then
+    /// handles the answer as the BestHTTP path does.
     /// </summary>
     private IEnumerator IAPresultPOST(string url, System.Collections.Generic.Dictionary<string, string> post) {
         GLOBAL_SM.retry_type = GAME_STATE.NETWORK_PURCHASE;
@@ -484,7 +485,10 @@ public partial class scPopup : MonoBehaviour {
         }
         WWW www = new WWW(url, form);
         c_util.N_LOG("test IAP22222223333");
+        c_util.setRequestTime();
         yield return www;
+        IAPresultWaitForRequest(www.error == null ? 0 : 1, www.text);
+        www.Dispose();
     }
 
     /// <summary>
@@ -511,19 +515,19 @@ public partial class scPopup : MonoBehaviour {
         while (webHttp.State < HTTPRequestStates.Finished) {
             yield return new WaitForSeconds(0.1f);
         }
-        IAPresultWaitForRequest(c_util.Https_State(webHttp), webHttp);
+        IAPresultWaitForRequest(c_util.Https_State(webHttp), webHttp.Response?.DataAsText);
     }
 
     /// <summary>
     /// An error code of 0 means success. Any other code clears the connection flags and shows the
     /// connection-lost flow.
     /// </summary>
-    void IAPresultWaitForRequest(int _error, HTTPRequest https) {
+    void IAPresultWaitForRequest(int _error, string text) {
         if (_error == 0) {
-            c_util.N_LOG("result Ok!: " + https.Response.DataAsText);
+            c_util.N_LOG("result Ok!: " + text);
             int[] jewel_point = new int[2];
             // The first value parsed from the response is the gem figure.
-            jewel_point = c_xmlLoad.getExchangeXML2(https.Response.DataAsText);
+            jewel_point = c_xmlLoad.getExchangeXML2(text);
             // When logged in, the server value replaces the local count. When not logged in, it is
             // added to the local count, which is then saved locally. The count is kept encoded, so
             // it is decoded, added to and re-encoded.

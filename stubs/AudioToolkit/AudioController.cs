@@ -13,6 +13,11 @@ public static class AudioController
         Console.WriteLine("[Audio] play " + audioID);
     }
 
+    public static void Stop(string audioID)
+    {
+        Console.WriteLine("[Audio] stop " + audioID);
+    }
+
     public static void PlayMusic(string audioID)
     {
         CurrentMusic = audioID;

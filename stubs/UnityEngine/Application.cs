@@ -31,6 +31,10 @@ namespace UnityEngine
         {
             Console.WriteLine("[OpenURL] " + url);
         }
+
+        public static void Quit() => Console.WriteLine("[Application] quit");
+
+        public static void LoadLevelAdditive(string name) => SceneManagement.SceneManager.LoadScene(name, SceneManagement.LoadSceneMode.Additive);
     }
 
     public static class Screen

@@ -20,7 +20,11 @@ namespace UnityEngine
             set { if (gameObject != null) gameObject.name = value; }
         }
 
-        public string tag => gameObject.tag;
+        public string tag
+        {
+            get => gameObject.tag;
+            set => gameObject.tag = value;
+        }
 
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
 
@@ -29,6 +33,8 @@ namespace UnityEngine
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+
+        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
 
         internal virtual void DestroyNow()
         {
@@ -146,6 +152,12 @@ namespace UnityEngine
             EngineLoop.coroutines.Add(coroutine);
             coroutine.Step();
             return coroutine;
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (var coroutine in EngineLoop.coroutines.Where(c => c.owner == this))
+                coroutine.done = true;
         }
     }
 

@@ -102,6 +102,7 @@ namespace UnityEngine
                 }
             }
             SceneManager.EndOfFrame();
+            Input.EndOfFrame();
             inFrame = false;
         }
 

@@ -103,6 +103,14 @@ namespace UnityEngine
             return default;
         }
 
+        // The components of this object and of its active children, depth first.
+        public T[] GetComponentsInChildren<T>()
+        {
+            if (!activeInHierarchy)
+                return new T[0];
+            return GetComponents<T>().Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>())).ToArray();
+        }
+
         // Finds an active object by name, or by a path such as "Canvas/Play/TextLevel" from a root object.
         public static GameObject Find(string name)
         {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's value types and math helpers (Unity engine): Vector3, Quaternion, Color, Mathf.
+// Stand-in for UnityEngine's value types and math helpers (Unity engine): Vector2, Vector3, Quaternion, Color, Mathf.
 using System;
 
 namespace UnityEngine
@@ -29,6 +29,22 @@ namespace UnityEngine
         public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
 
         public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
+
+        public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
+    }
+
+    public struct Vector2
+    {
+        public float x;
+        public float y;
+
+        public Vector2(float x, float y)
+        {
+            this.x = x;
+            this.y = y;
+        }
+
+        public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
     }
 
     public struct Quaternion
@@ -76,5 +92,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static int FloorToInt(float f) => (int)Math.Floor(f);
+
+        public static float Abs(float f) => Math.Abs(f);
     }
 }

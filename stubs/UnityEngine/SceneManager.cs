@@ -40,6 +40,7 @@ namespace UnityEngine.SceneManagement
     {
         static Scene active;
         static string pendingName;
+        static LoadSceneMode pendingMode;
         static AsyncOperation pendingOperation;
         static int framesLeft;
 
@@ -47,14 +48,15 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => active;
 
-        public static void LoadScene(string sceneName)
+        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
             if (!EngineLoop.inFrame)
             {
-                Load(sceneName);
+                Load(sceneName, mode);
                 return;
             }
             pendingName = sceneName;
+            pendingMode = mode;
             pendingOperation = new AsyncOperation();
             framesLeft = 0;
         }
@@ -62,6 +64,7 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             pendingName = sceneName;
+            pendingMode = LoadSceneMode.Single;
             pendingOperation = new AsyncOperation();
             framesLeft = 1;
             return pendingOperation;
@@ -77,17 +80,22 @@ namespace UnityEngine.SceneManagement
             var operation = pendingOperation;
             pendingName = null;
             pendingOperation = null;
-            Load(sceneName);
+            Load(sceneName, pendingMode);
             operation.Complete();
         }
 
-        static void Load(string sceneName)
+        // An additive load keeps the objects already there and leaves the active scene as it was.
+        static void Load(string sceneName, LoadSceneMode mode)
         {
-            foreach (var go in GameObject.all.Where(g => g.transform.parent == null && !g.dontDestroyOnLoad).ToList())
-                go.DestroyNow();
-            active = new Scene { name = sceneName };
-            Console.WriteLine("[Scene] " + sceneName);
-            sceneLoaded?.Invoke(active, LoadSceneMode.Single);
+            var scene = new Scene { name = sceneName };
+            if (mode == LoadSceneMode.Single)
+            {
+                foreach (var go in GameObject.all.Where(g => g.transform.parent == null && !g.dontDestroyOnLoad).ToList())
+                    go.DestroyNow();
+                active = scene;
+            }
+            Console.WriteLine("[Scene] " + sceneName + (mode == LoadSceneMode.Additive ? " (additive)" : ""));
+            sceneLoaded?.Invoke(scene, mode);
         }
     }
 }
