@@ -5,8 +5,8 @@ using game.define;
 
 /// <summary>
 /// Level and treasure-box tables, keyed by zero-based index. DataLoader fills them at start.
-/// The server's answers are plain XML: one root element, a child element per key, a repeated row element for
-/// each row of a list, and a command element when the server sends a command.
+/// The server's answers are plain XML: one root element, a child element per key, and a command element when
+/// the server sends a command.
 /// </summary>
 public static class c_xmlLoad
 {
@@ -31,7 +31,7 @@ public static class c_xmlLoad
     }
 
     // The root's child elements with no children of their own, by name.
-    public static Dictionary<string, string> getXML(string xml)
+    static Dictionary<string, string> getXML(string xml)
     {
         Dictionary<string, string> values = new Dictionary<string, string>();
         foreach (XElement e in XDocument.Parse(xml).Root.Elements().Where(e => !e.HasElements))
@@ -39,13 +39,6 @@ public static class c_xmlLoad
             values[e.Name.LocalName] = e.Value;
         }
         return values;
-    }
-
-    // The root's row elements, each as its children by name.
-    public static List<Dictionary<string, string>> getRowsXML(string xml)
-    {
-        return XDocument.Parse(xml).Root.Elements("row")
-            .Select(row => row.Elements().ToDictionary(e => e.Name.LocalName, e => e.Value)).ToList();
     }
 
     static int getInt(Dictionary<string, string> values, string key)
