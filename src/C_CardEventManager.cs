@@ -20,10 +20,7 @@ public static class C_CardEventManager
 			Game.C_undoWindow.m_lastOpen = Game.C_shuffleCard;
 			Game.C_shuffleCard = card;
 			card.m_isbRemove = true;
-			if (Game.getcard(card.m_posX, card.m_posY, card.m_posZ) >= 0)
-			{
-				Game.spMapCards[Game.getcard(card.m_posX, card.m_posY, card.m_posZ)]?.SetActive(false);
-			}
+			Game.showCard(card, false);
 			if (GLOBAL_SM.EFF_ON)
 			{
 				AudioController.Play(SOUND_TYPE.INGAME_EFF2);

@@ -66,6 +66,16 @@ public class Game : MonoBehaviour
 		return m_cards.FindIndex(card => card.m_posX == x && card.m_posY == y && card.m_posZ == z);
 	}
 
+	// A card's object on the map shows while the card is there.
+	public static void showCard(CardData card, bool show)
+	{
+		int index = getcard(card.m_posX, card.m_posY, card.m_posZ);
+		if (index >= 0 && index < spMapCards.Length)
+		{
+			spMapCards[index]?.SetActive(show);
+		}
+	}
+
 	// A turn has passed: the bombs and brushes on the map count it, and the free cards are marked anew.
 	public static void countTurn()
 	{

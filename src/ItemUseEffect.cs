@@ -20,11 +20,7 @@ public class ItemUseEffect
 		case ItemSlotWindow.HAMMER_ITEM_ID:
 			card.m_isbRemove = true;
 			card.RemoveAni();
-			int index = Game.getcard(card.m_posX, card.m_posY, card.m_posZ);
-			if (index >= 0 && index < Game.spMapCards.Length)
-			{
-				Game.spMapCards[index]?.SetActive(false);
-			}
+			Game.showCard(card, false);
 			data.m_removedCount++;
 			SolitaireUtil.CardActivationEfffect();
 			break;

@@ -13,11 +13,7 @@ public class UndoWindow
 			return;
 		}
 		m_lastMoved.m_isbRemove = false;
-		int index = Game.getcard(m_lastMoved.m_posX, m_lastMoved.m_posY, m_lastMoved.m_posZ);
-		if (index >= 0 && index < Game.spMapCards.Length)
-		{
-			Game.spMapCards[index]?.SetActive(true);
-		}
+		Game.showCard(m_lastMoved, true);
 		Game.C_shuffleCard = m_lastOpen;
 		Game.C_gameData.m_removedCount--;
 		m_lastMoved = null;
