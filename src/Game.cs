@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using game.data.mapdata;
 using game.define;
 using UnityEngine;
 
@@ -44,6 +45,12 @@ public class Game : MonoBehaviour
 	public static GameObject[] spMapCards = new GameObject[0];
 	public static CardData C_shuffleCard;
 
+	// The open card and the deck on the table.
+	UILabel openCardLabel;
+	UILabel deckLabel;
+
+	static readonly string[] ITEM_SLOTS = { "item_hammer", "item_wand", "item_magnet" };
+
 	void Awake()
 	{
 		c_pop = GameObject.Find("Popup");
@@ -59,6 +66,119 @@ public class Game : MonoBehaviour
 		GAME_STATE.CURRENT_SCORE = 0;
 		InGameItemCountSetting();
 		topJewelSetting();
+	}
+
+	void Start()
+	{
+		openCardLabel = GameObject.Find("open_card").GetComponent<UILabel>();
+		deckLabel = GameObject.Find("deck").GetComponent<UILabel>();
+		if (GLOBAL_SM.BG_ON)
+		{
+			AudioController.PlayMusic(SOUND_TYPE.INGAME_BGM);
+		}
+		dealCards();
+	}
+
+	// The level's play time runs while the game goes on; the table shows the open card and the cards left in the deck.
+	void Update()
+	{
+		if (!b_GameStop && !b_finish)
+		{
+			C_gameData.m_playTime += Time.deltaTime;
+		}
+		openCardLabel.text = C_shuffleCard == null ? "" : C_shuffleCard.value.ToString();
+		deckLabel.text = C_gameData.m_cardDeck.Count.ToString();
+	}
+
+	// Deals the selected level's row: "cards" holds x,y,z,value,obstacle,obstacledata,mission,evert for each card
+	// (";" between cards), "deck" the deck's numbers; the deck's first card is the open card.
+	void dealCards()
+	{
+		Dictionary<string, string> row = c_xmlLoad.gameInfoObj[GLOBAL_SM.select_level - 1];
+		m_cards = new List<CardData>();
+		foreach (string entry in row["cards"].Split(';'))
+		{
+			string[] f = entry.Split(',');
+			MapData map = new MapData(f[0], f[1], f[2], f[3], f[4], f[5], f[6], f[7]);
+			CardData card;
+			if (map.obstacle == CardCommon.OBSTACLE_BOMB_CARD)
+			{
+				card = new BombCard(map.x, map.y, map.z, map.value, map.mission != 0, map.evert != 0, map.obstacledata);
+			}
+			else if (map.obstacle == CardCommon.OBSTACLE_BRUSH_CARD)
+			{
+				card = new BrushCard(map.x, map.y, map.z, map.value, map.mission != 0, map.evert != 0, map.obstacledata);
+			}
+			else
+			{
+				card = new CardData();
+				card.init(map.x, map.y, map.z, CardCommon.TYPE_NORMAL_CARD, map.value, map.mission != 0, map.evert != 0);
+			}
+			m_cards.Add(card);
+		}
+		spMapCards = new GameObject[m_cards.Count];
+		for (int i = 0; i < m_cards.Count; i++)
+		{
+			spMapCards[i] = new GameObject("card_" + i);
+			spMapCards[i].transform.parent = transform;
+			spMapCards[i].AddComponent<UILabel>().text = m_cards[i].value.ToString();
+			UIButtonMessage message = spMapCards[i].AddComponent<UIButtonMessage>();
+			message.target = gameObject;
+			message.functionName = "CardClick";
+		}
+		C_gameData.m_cardDeck = new List<int>(System.Array.ConvertAll(row["deck"].Split(','), int.Parse));
+		C_shuffleCard = null;
+		openDeckCard();
+		SolitaireUtil.CardActivationEfffect();
+		SolitaireUtil.highlightCardCheck(false);
+	}
+
+	// The deck's next card becomes the open card.
+	static void openDeckCard()
+	{
+		C_shuffleCard = new CardData();
+		C_shuffleCard.init(0, 0, 0, CardCommon.TYPE_SHUFFLE_CARD, C_gameData.m_cardDeck[0], false, false);
+		C_gameData.m_cardDeck.RemoveAt(0);
+	}
+
+	// A tap on a card of the map, while the game goes on and no popup shows.
+	public void CardClick(GameObject card)
+	{
+		if (b_GameStop || b_finish || GLOBAL_SM.bShowpopup)
+		{
+			return;
+		}
+		m_cards[System.Array.IndexOf(spMapCards, card)].ClickOn();
+	}
+
+	// A tap on the deck turns its next card onto the open pile: the combo ends and a turn passes.
+	public void DeckClick()
+	{
+		if (b_GameStop || b_finish || GLOBAL_SM.bShowpopup || C_gameData.m_cardDeck.Count == 0)
+		{
+			return;
+		}
+		C_gameData.m_combo = 0;
+		openDeckCard();
+		countTurn();
+		s_util.CheckMissonClear();
+	}
+
+	// An item slot: an item held goes into the hand; with none left, the item-buy popup offers it.
+	public void ItemClick(GameObject slot)
+	{
+		int item = System.Array.IndexOf(ITEM_SLOTS, slot.name);
+		if (SHOP.INGAME_ITEM_COUNT[item] == 0)
+		{
+			GLOBAL_SM.buyitemIdx = SHOP.INGAME_ITEM_IID[item];
+			GLOBAL_SM.popupSequence.Add(GAME_STATE.POPUP_ITEMBUY);
+			return;
+		}
+		SHOP.INGAME_ITEM_COUNT[item]--;
+		C_gameData.m_IsHammerItem = item == SHOP.HAMMER;
+		C_gameData.m_IsNumberChangeItem = item == SHOP.WAND;
+		C_gameData.m_IsMagnetItem = item == SHOP.MAGNET;
+		InGameItemCountSetting();
 	}
 
 	public static int getcard(int x, int y, int z)

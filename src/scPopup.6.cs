@@ -19,7 +19,7 @@ public partial class scPopup : MonoBehaviour
     // Tutorial pages.
     int tuto_cnt;
     int tuto_idx;
-    GameObject[] Tutorial_help = new GameObject[0];
+    GameObject[] Tutorial_help;
     GameObject[] ingame_tutoable4 = new GameObject[2];
     GameObject[] ingame_tutoable5 = new GameObject[3];
     bool bShow_tutoable;

@@ -4,6 +4,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -47,7 +48,7 @@ namespace Player
                     var target = Find(arg);
                     if (target == null)
                         return "no active object " + arg;
-                    if (!ExecuteEvents.Click(target))
+                    if (!ExecuteEvents.Click(target) && !NguiClick(target))
                         return arg + " has nothing to click";
                     break;
                 case "send":
@@ -70,6 +71,15 @@ namespace Player
             }
             EngineLoop.Frame();
             return "";
+        }
+
+        // An NGUI tap: the object's OnClick handlers (UIButtonMessage, the game's own buttons) get the message.
+        static bool NguiClick(GameObject target)
+        {
+            if (!target.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))
+                return false;
+            target.SendMessage("OnClick");
+            return true;
         }
 
         // An active object by name, or by the end of its path ("Play/TextLevel").
@@ -106,12 +116,14 @@ namespace Player
         {
             var go = tr.gameObject;
             sb.Append(' ', depth * 2).Append(go.name);
-            var text = go.GetComponent<Text>();
+            var text = go.GetComponent<Text>()?.text ?? go.GetComponent<UILabel>()?.text;
             if (text != null)
-                sb.Append(" \"").Append(text.text).Append('"');
+                sb.Append(" \"").Append(text).Append('"');
             var button = go.GetComponent<Button>();
             if (button != null)
                 sb.Append(button.interactable ? " [button]" : " [button, locked]");
+            if (go.GetComponent<UIButtonMessage>() != null || go.GetComponent<BtnIapIngame>() != null)
+                sb.Append(" [button]");
             var toggle = go.GetComponent<Toggle>();
             if (toggle != null)
                 sb.Append(toggle.isOn ? " [toggle on]" : " [toggle off]");

@@ -27,12 +27,19 @@ namespace SmoothMoves
         public float speed = 1f;
         // Trigger tags at their times in the clip, in seconds.
         public readonly List<(float time, string tag)> userTriggers = new List<(float, string)>();
+
+        internal AnimationClipSM_Lite Copy()
+        {
+            var copy = new AnimationClipSM_Lite { length = length, speed = speed };
+            copy.userTriggers.AddRange(userTriggers);
+            return copy;
+        }
     }
 
     public class BoneAnimation : MonoBehaviour
     {
-        // The clips a prefab holds, by name; the first is the default clip.
-        public readonly Dictionary<string, AnimationClipSM_Lite> clips = new Dictionary<string, AnimationClipSM_Lite>();
+        // The clips a prefab holds, by name; the first is the default clip. A copy of a prefab gets its own clips.
+        public Dictionary<string, AnimationClipSM_Lite> clips = new Dictionary<string, AnimationClipSM_Lite>();
         UserTriggerDelegate userTriggers;
         ColliderTriggerDelegate colliderTriggers;
         string playing;
@@ -49,6 +56,8 @@ namespace SmoothMoves
         }
 
         public string CurrentClip => playing;
+
+        void Awake() => clips = clips.ToDictionary(pair => pair.Key, pair => pair.Value.Copy());
 
         public bool Play() => Play(clips.Keys.FirstOrDefault() ?? "");
 

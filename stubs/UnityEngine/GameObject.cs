@@ -111,13 +111,14 @@ namespace UnityEngine
             return GetComponents<T>().Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>())).ToArray();
         }
 
-        // Finds an active object by name, or by a path such as "Canvas/Play/TextLevel" from a root object.
+        // Finds an active object by name, or by a path such as "Play/TextLevel" (from a root when it begins with /).
         public static GameObject Find(string name)
         {
             var parts = name.Trim('/').Split('/');
             if (parts.Length == 1)
                 return all.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
-            foreach (var root in all.Where(go => go.transform.parent == null && go.name == parts[0]))
+            // A path starts at any object, or at a root when it begins with '/'.
+            foreach (var root in all.Where(go => (go.transform.parent == null || !name.StartsWith("/")) && go.name == parts[0]))
             {
                 var tr = root.transform.Find(string.Join("/", parts.Skip(1)));
                 if (tr != null && tr.gameObject.activeInHierarchy)
