@@ -79,12 +79,17 @@ public class Game : MonoBehaviour
 		dealCards();
 	}
 
-	// The level's play time runs while the game goes on; the table shows the open card and the cards left in the deck.
+	// The level's play time runs while the game goes on; the table shows the cards' numbers, the open card and the
+	// cards left in the deck.
 	void Update()
 	{
 		if (!b_GameStop && !b_finish)
 		{
 			C_gameData.m_playTime += Time.deltaTime;
+		}
+		for (int i = 0; i < spMapCards.Length; i++)
+		{
+			spMapCards[i].GetComponent<UILabel>().text = m_cards[i].value.ToString();
 		}
 		openCardLabel.text = C_shuffleCard == null ? "" : C_shuffleCard.value.ToString();
 		deckLabel.text = C_gameData.m_cardDeck.Count.ToString();
@@ -121,7 +126,7 @@ public class Game : MonoBehaviour
 		{
 			spMapCards[i] = new GameObject("card_" + i);
 			spMapCards[i].transform.parent = transform;
-			spMapCards[i].AddComponent<UILabel>().text = m_cards[i].value.ToString();
+			spMapCards[i].AddComponent<UILabel>();
 			UIButtonMessage message = spMapCards[i].AddComponent<UIButtonMessage>();
 			message.target = gameObject;
 			message.functionName = "CardClick";
