@@ -168,9 +168,11 @@ public static class c_util
     }
 
     // The lock's tooltip: the keys still missing.
+    // A tooltip is filled here and waits hidden for its click.
     public static void setTooltip(GameObject tooltip, int keys)
     {
         tooltip.GetComponentInChildren<UILabel>().text = keys.ToString();
+        tooltip.SetActive(false);
     }
 
     // A reward box's tooltip: the stars still missing, and a key (type 1) or the box's coins (type 2).
@@ -182,6 +184,7 @@ public static class c_util
         {
             labels[1].text = type == 1 ? "1" : c_tostring(int.Parse(c_xmlLoad.tBoxObj2[zone][box]["amount"]));
         }
+        tooltip.SetActive(false);
     }
 
     // A friend's picture, downloaded into the row's material.

@@ -878,8 +878,11 @@ public class scLobby : MonoBehaviour {
         if (CONST_VALUE.UPDATE_MODE == true)
 		{
 			// The wait time is read from the gate just below the current zone. For example, max
-			// stage 35 reads tBoxObj[2].
+			// stage 35 reads tBoxObj[2]. Below stage 10 there is no such gate, as for the free key below.
+			try {
 			GLOBAL_SM.m_key_waiting_time = int.Parse(c_xmlLoad.tBoxObj[GLOBAL_SM.max_level / 10 - 1]["key_waiting_time"]);
+			}
+			catch (Exception) {}
 			if (GLOBAL_SM.max_level % 10 == 1 && GLOBAL_SM.bLogin == true)
 			{
                 try {

@@ -15,6 +15,8 @@ public static class AudioController
 
     public static void Stop(string audioID)
     {
+        if (CurrentMusic == audioID)
+            CurrentMusic = null;
         Console.WriteLine("[Audio] stop " + audioID);
     }
 

@@ -70,6 +70,7 @@ namespace BestHTTP
         public HTTPRequest Send()
         {
             sending = Run();
+            UnityEngine.EngineLoop.requests.Add(sending);
             return this;
         }
 

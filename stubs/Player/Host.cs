@@ -58,8 +58,12 @@ namespace Player
                     receiver.SendMessage(words[2]);
                     break;
                 case "back":
+                    Input.keysDown.Add(KeyCode.Escape);
                     DoozyUI.UIManager.BackButtonEvent();
                     break;
+                case "drag":
+                    Drag(float.Parse(arg, CultureInfo.InvariantCulture));
+                    return "";
                 case "wait":
                     EngineLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture));
                     return "";
@@ -71,6 +75,19 @@ namespace Player
             }
             EngineLoop.Frame();
             return "";
+        }
+
+        // One touch from the middle of the screen, moved DY pixels up (down when negative) over six frames and lifted
+        // while still moving.
+        static void Drag(float dy)
+        {
+            var start = new Vector2(100, 480);
+            for (int i = 0; i <= 6; i++)
+            {
+                var phase = i == 0 ? TouchPhase.Began : i == 6 ? TouchPhase.Ended : TouchPhase.Moved;
+                Input.touches.Add(new Touch { phase = phase, position = new Vector2(start.x, start.y + dy * i / 6) });
+                EngineLoop.Frame();
+            }
         }
 
         // An NGUI tap: the object's OnClick handlers (UIButtonMessage, the game's own buttons) get the message.

@@ -45,8 +45,23 @@ namespace UnityEngine
             }
         }
 
+        // Requests on the network: the host's time is simulated, so a frame waits for their answers (a reply comes
+        // within a frame).
+        internal static readonly List<System.Threading.Tasks.Task> requests = new List<System.Threading.Tasks.Task>();
+
         public static void Frame()
         {
+            foreach (var request in requests.ToList())
+            {
+                try
+                {
+                    request.Wait(TimeSpan.FromSeconds(10));
+                }
+                catch (AggregateException)
+                {
+                }
+            }
+            requests.RemoveAll(request => request.IsCompleted);
             inFrame = true;
             Time.frameCount++;
             Time.deltaTime = FrameTime;

@@ -26,6 +26,7 @@ namespace UnityEngine
         public WWW(string url, WWWForm form)
         {
             request = Send(url, form);
+            EngineLoop.requests.Add(request);
         }
 
         static async Task<(string, byte[])> Send(string url, WWWForm form)
