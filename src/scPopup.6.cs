@@ -130,6 +130,11 @@ public partial class scPopup : MonoBehaviour
     // The open popup goes with its dark background; the next queued popup may open.
     public void ClosePopup()
     {
+        // A treasure box reached while a popup showed opens once it closes.
+        if (GLOBAL_SM.bTboxAni)
+        {
+            GLOBAL_SM.bTboxAniStart = true;
+        }
         Destroy(PopupObject);
         PopupObject = null;
         setBlBg(false);
@@ -380,11 +385,11 @@ public partial class scPopup : MonoBehaviour
             return;
         }
         this.CallPopup(GAME_STATE.POPUP_UNLOCKNEXTSTAGE, "09_unlocknextstage");
-        // The free key's countdown shows while the server has one waiting.
+        // The free key's countdown shows while one is counting down or due and not yet asked for.
         this.free_key_time_text = GameObject.Find("free_key_time");
         if (this.free_key_time_text != null)
         {
-            this.free_key_time_text.SetActive(GLOBAL_SM.m_free_key_waiting_time >= 0);
+            this.free_key_time_text.SetActive(GLOBAL_SM.m_free_key_waiting_time >= 0 || GLOBAL_SM.bFreeKey);
         }
         this.SetLabel("label_key", GLOBAL_SM.currentKeyCnt + "/3");
     }
@@ -592,13 +597,10 @@ public partial class scPopup : MonoBehaviour
         this.SetLabel("label_count", GLOBAL_SM.Halloween_In_Count.ToString());
     }
 
+    // Also drawn over the open Thanksgiving popup when a box's answer comes.
     public void DrawThanksInfopopup()
     {
         c_util.N_LOG("DrawThanksInfopopup");
-        if (GLOBAL_SM.bShowpopup)
-        {
-            return;
-        }
         this.CallPopup(GAME_STATE.POPUP_THANKS_EVENT_INFO, "Event_thanks_info");
         this.SetLabel("label_count", GLOBAL_SM.Thanks_Total_Count.ToString());
     }
@@ -614,13 +616,10 @@ public partial class scPopup : MonoBehaviour
         this.SetLabel("label_count", GLOBAL_SM.Thanks_Card_Amount.ToString());
     }
 
+    // Also drawn over the open Thanksgiving popup when a box's answer comes.
     public void DrawThanksRewardpopup()
     {
         c_util.N_LOG("DrawThanksRewardpopup");
-        if (GLOBAL_SM.bShowpopup)
-        {
-            return;
-        }
         this.CallPopup(GAME_STATE.POPUP_THANKS_EVENT_REWARD, "Event_thanks_reward");
         this.thanks_reward_check = GameObject.Find("thanks_reward_check");
     }

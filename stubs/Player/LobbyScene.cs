@@ -157,6 +157,35 @@ namespace Player
                 Resources.Register("Popup/ngui/" + name, result);
             }
 
+            var thanks = new GameObject("Event_thanks_info");
+            NguiLabel("label_count", thanks);
+            foreach (var tag in new[] { "thanks_normalbox_open", "thanks_specialbox_open", "thanks_finish_card", "thanks_normalbox_tip", "thanks_specialbox_tip" })
+                NguiButton("btn_" + tag.Substring("thanks_".Length), thanks, tag, layer, "Thanks_EventClick");
+            Node("normalbox_tip", thanks);
+            Node("specialbox_tip", thanks);
+            Resources.Register("Popup/ngui/Event_thanks_info", thanks);
+            var thanksReward = new GameObject("Event_thanks_reward");
+            Node("thanks_reward_check", NguiButton("btn_check", thanksReward, "thanks_reward_check", layer, "Thanks_EventClick"));
+            NguiButton("btn_share", thanksReward, "thanks_event_share", layer, "Thanks_EventClick");
+            Resources.Register("Popup/ngui/Event_thanks_reward", thanksReward);
+
+            var coinCard = new GameObject("27_coincard");
+            NguiLabel("label_price", coinCard);
+            NguiLabel("label_day", coinCard);
+            for (int i = 0; i < 3; i++)
+            {
+                NguiButton("coincard_free_" + i, coinCard, "coincard_free_" + i, layer, "CoinCardClick");
+                NguiButton("coincard_jewel_" + i, coinCard, "coincard_jewel_" + i, layer, "CoinCardClick");
+            }
+            Resources.Register("Popup/ngui/27_coincard", coinCard);
+            var coinCardTotal = new GameObject("28_coincard_total");
+            NguiLabel("label_count", coinCardTotal);
+            Resources.Register("Popup/ngui/28_coincard_total", coinCardTotal);
+
+            var reload = new GameObject("ReloadPopup");
+            NguiLabel("label_ex_0", Node("reload_txt", reload));
+            Resources.Register("Popup/ngui/ReloadPopup", reload);
+
             var mobile = new GameObject("Event_mobile");
             Node("mobile_reward_check", NguiButton("btn_check", mobile, "mobile_event_check", layer, "Mobile_EventClick"));
             NguiButton("btn_later", mobile, "mobile_event_later", layer, "Mobile_EventClick");
@@ -184,7 +213,7 @@ namespace Player
                 for (int box = 1; box <= 3; box++)
                 {
                     var reward = Node("star_reward" + zone + "_0" + box, stage);
-                    NguiLabel("label_star", reward);
+                    NguiLabel("label_box", reward);
                     NguiButton("icon_tbox" + zone.ToString("D2") + "_0" + box, reward, "Untagged", camera, "clickToolTip").AddComponent<UISprite>();
                     var tooltip = Node("tooltip_" + zone + "_0" + box, stage);
                     NguiLabel("label_stars", tooltip);
@@ -200,6 +229,24 @@ namespace Player
                     animation["landmark_" + landmark.ToString("D2") + motion].length = 1f;
                 Resources.Register("Prefabs/Lobby/sm/sm_landmark_" + landmark.ToString("D2"), mark);
             }
+            // A row of the ranking board; drawRank points its collect button at the camera.
+            var cell = new GameObject("robby_frd_list_cell");
+            var collect = NguiButton("collect_btn", cell, "rank_btn", null, "clickRankCoin");
+            collect.AddComponent<UISprite>();
+            Node("rankingboard_coin", cell);
+            Node("frd_icon_coin", cell).AddComponent<UISprite>();
+            Node("frd_txt_collect", cell).AddComponent<UISprite>();
+            var time = Node("rank_star_time", cell);
+            NguiLabel("label_time", time);
+            NguiLabel("label_star", time);
+            Node("friend_collect_coin_img", cell);
+            foreach (var (name, tag) in new[] { ("label_name", "rank_name_txt"), ("label_level", "rank_point_txt"), ("label_stars", "rank_star_txt"), ("label_rank", "ranking_label") })
+                NguiLabel(name, cell).tag = tag;
+            foreach (var tag in new[] { "rank_medal", "rank_info_box", "rank_star_img", "rank_heart_img", "ranking_line" })
+                Node(tag, cell).AddComponent<UISprite>().tag = tag;
+            Node("portrait", cell).AddComponent<UITexture>();
+            Resources.Register("Prefabs/Lobby/ngui/robby_frd_list_cell", cell);
+
             var number = new GameObject("landmark_num");
             NguiLabel("label_num", number);
             Resources.Register("Prefabs/Lobby/ngui/landmark_num", number);

@@ -66,6 +66,16 @@ namespace Tests
             Assert.True(Singleton<AdNetworkManager>.Instance.IsLoadedReward.Value);
         }
 
+        // An address on this machine where nothing listens (a free port).
+        public static string FreeAddress()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return "http://localhost:" + port + "/";
+        }
+
         public static int ActiveChildren(string path) =>
             Host.Find(path).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
     }

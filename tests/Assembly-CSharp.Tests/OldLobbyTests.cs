@@ -6,15 +6,16 @@ using Player;
 using UnityEngine;
 using Xunit;
 using static Tests.Lobby;
+using static Tests.OldLobby;
 
 namespace Tests
 {
-    // The older NGUI lobby (the host's LobbyScene) played as a guest.
-    public class OldLobbyTests
+    // Drives the host's LobbyScene (the older NGUI lobby).
+    static class OldLobby
     {
         // The lobby with the first levels cleared (their stars given), entered in the given state; the mobile event
         // waits a day unless a test wants it.
-        static void Load(int[] stars, int state = 0, bool versionCheck = false, bool mobileEvent = false, int maxLevel = 0)
+        public static void Load(int[] stars, int state = 0, bool versionCheck = false, bool mobileEvent = false, int maxLevel = 0)
         {
             if (!mobileEvent)
             {
@@ -22,6 +23,7 @@ namespace Tests
                 c_data.saveMobileEvent();
             }
             GLOBAL_SM.bLogin = false;
+            GLOBAL_SM.NETWORK_KEY_OR = null;
             GLOBAL_SM.localGameInfo = Cleared(stars);
             GLOBAL_SM.max_level = GLOBAL_SM.max_level_web = GLOBAL_SM.select_level = maxLevel > 0 ? maxLevel : stars.Length + 1;
             GLOBAL_SM.max_levelzone = 0;
@@ -33,17 +35,21 @@ namespace Tests
             GLOBAL_SM.levelzone_tbox_opned = null;
             GLOBAL_SM.popupSequence = new List<int>();
             GLOBAL_SM.bShowpopup = GLOBAL_SM.bLoading = GLOBAL_SM.bLoadingScene = GLOBAL_SM.bPopupAniStart = false;
-            GLOBAL_SM.bRetry_net = GLOBAL_SM.bConnect = GLOBAL_SM.bConnectionload = false;
+            GLOBAL_SM.bRetry_net = GLOBAL_SM.bConnect = GLOBAL_SM.bConnectionload = GLOBAL_SM.bNextLevel = false;
             GLOBAL_SM.retry_type = 0;
             GLOBAL_SM.popup_idx = 0;
             Run("scene LobbyScene");
             Run("wait 0.1");
         }
 
-        static string OpenPopup() => Host.Find("Popup").transform.Cast<Transform>().LastOrDefault(t => t.name != "Loading")?.name;
+        public static string OpenPopup() => Host.Find("Popup").transform.Cast<Transform>().LastOrDefault(t => t.name != "Loading")?.name;
 
-        static string Label(string path) => Host.Find(path).GetComponent<UILabel>().text;
+        public static string Label(string path) => Host.Find(path).GetComponent<UILabel>().text;
+    }
 
+    // The older NGUI lobby played as a guest.
+    public class OldLobbyTests
+    {
         [Fact]
         public void Entry_DrawsTheMapFromLocalProgressAndQueuesTheMobileEvent()
         {
@@ -59,7 +65,7 @@ namespace Tests
             // 18 stars: the first two boxes of the zone are opened, the key box waits for 30.
             Assert.False(Shown("star_reward0_01"));
             Assert.False(Shown("star_reward0_02"));
-            Assert.Equal("18/30", Label("star_reward0_03/label_star"));
+            Assert.Equal("18/30", Label("star_reward0_03/label_box"));
             Assert.True(Shown("locked01"));
             Assert.False(Shown("key_open1"));
             Assert.True(Shown("levelball_arrow"));
@@ -181,7 +187,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Settings_TogglesAreKeptAndLogInLoadsTheLoadingScene()
+        public void Settings_TogglesAreKeptAndLogInGoesThroughTheLoadingScene()
         {
             Load(new[] { 3 });
             GLOBAL_SM.BG_ON = GLOBAL_SM.NOTI_ON = true;
@@ -205,11 +211,18 @@ namespace Tests
             Click("music_off");
             Click("notification_off");
 
-            printed = Printed(() => Click("loginBtn"));
-            Assert.Equal(9, GAME_STATE.CURRENT_STATE);
-            Assert.Contains("[Scene] LoadingScene", printed);
-            GLOBAL_SM.bLoadingScene = false;
-            GAME_STATE.CURRENT_STATE = 0;
+            // Log in with no server to sign in at: the loading scene brings the lobby back with the player a guest.
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", FreeAddress());
+            printed = Printed(() =>
+            {
+                Click("loginBtn");
+                Run("wait 0.2");
+            });
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+            Assert.Contains("[Scene] LoadingScene (additive)", printed);
+            Assert.Contains("[Scene] LobbyScene", printed);
+            Assert.False(GLOBAL_SM.bLogin);
+            Assert.False(GLOBAL_SM.bLoadingScene);
         }
 
         [Fact]
@@ -290,11 +303,7 @@ namespace Tests
         [Fact]
         public void VersionCheck_WithoutTheServerRetriesOnceThenGivesUp()
         {
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            var freePort = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://localhost:" + freePort + "/");
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", FreeAddress());
             try
             {
                 Load(new[] { 3 }, versionCheck: true);

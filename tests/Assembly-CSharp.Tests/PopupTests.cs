@@ -79,11 +79,7 @@ namespace Tests
             Assert.True(GLOBAL_SM.bRetry_net);
 
             // The exchange is sent again; no server answers, so the connection is lost once more.
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            var freePort = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://localhost:" + freePort + "/");
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", Lobby.FreeAddress());
             GLOBAL_SM.retry_type = GAME_STATE.NETWORK_BUYSHOP;
             Lobby.Run("wait 0.1");
             Assert.False(GLOBAL_SM.bRetry_net);
