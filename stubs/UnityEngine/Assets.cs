@@ -29,8 +29,18 @@ namespace UnityEngine
         public static void Register(string path, GameObject asset)
         {
             asset.isAsset = true;
-            GameObject.all.Remove(asset);
+            TakeOutOfScene(asset);
             prefabs[path] = asset;
+        }
+
+        // A prefab's objects are no scene's: Find does not see them and their scripts get no frames.
+        static void TakeOutOfScene(GameObject go)
+        {
+            GameObject.all.Remove(go);
+            foreach (var behaviour in go.GetComponents<Behaviour>())
+                EngineLoop.behaviours.Remove(behaviour);
+            foreach (var child in go.transform.children)
+                TakeOutOfScene(child.gameObject);
         }
 
         public static Object Load(string path)
