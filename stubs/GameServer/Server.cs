@@ -59,6 +59,11 @@ namespace GameServer
         // Every request, in order: its address and fields.
         public readonly List<(string path, Dictionary<string, string> fields)> Requests = new List<(string, Dictionary<string, string>)>();
 
+        // The game's treasure boxes, by zone and box.
+        static readonly Dictionary<int, Dictionary<int, Dictionary<string, string>>> Boxes =
+            JsonConvert.DeserializeObject<Dictionary<int, Dictionary<int, Dictionary<string, string>>>>(
+                File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Data", "boxObj2.json")));
+
         readonly HttpListener listener = new HttpListener();
 
         // Listens at the base address (http://host:port/).
@@ -222,9 +227,7 @@ namespace GameServer
         {
             if (!OpenedBoxes.Add(kid))
                 return;
-            var boxes = JsonConvert.DeserializeObject<Dictionary<int, Dictionary<int, Dictionary<string, string>>>>(
-                File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Data", "boxObj2.json")));
-            var box = boxes.Values.SelectMany(zone => zone.Values).FirstOrDefault(b => b["kid"] == kid);
+            var box = Boxes.Values.SelectMany(zone => zone.Values).FirstOrDefault(b => b["kid"] == kid);
             if (box == null)
                 return;
             if (box["type"] == "1")
