@@ -93,11 +93,14 @@ namespace Player
         // An NGUI tap: the object's OnClick handlers (UIButtonMessage, the game's own buttons) get the message.
         static bool NguiClick(GameObject target)
         {
-            if (!target.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))
+            if (!HasOnClick(target))
                 return false;
             target.SendMessage("OnClick");
             return true;
         }
+
+        static bool HasOnClick(GameObject go) =>
+            go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
 
         // An active object by name, or by the end of its path ("Play/TextLevel").
         public static GameObject Find(string path)
@@ -139,7 +142,7 @@ namespace Player
             var button = go.GetComponent<Button>();
             if (button != null)
                 sb.Append(button.interactable ? " [button]" : " [button, locked]");
-            if (go.GetComponent<UIButtonMessage>() != null || go.GetComponent<BtnIapIngame>() != null)
+            else if (HasOnClick(go))
                 sb.Append(" [button]");
             var toggle = go.GetComponent<Toggle>();
             if (toggle != null)
