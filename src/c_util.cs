@@ -167,8 +167,7 @@ public static class c_util
         }
     }
 
-    // The lock's tooltip: the keys still missing.
-    // A tooltip is filled here and waits hidden for its click.
+    // The lock's tooltip: the keys still missing. Both tooltips are filled here and wait hidden for their click.
     public static void setTooltip(GameObject tooltip, int keys)
     {
         tooltip.GetComponentInChildren<UILabel>().text = keys.ToString();
