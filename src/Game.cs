@@ -55,6 +55,7 @@ public class Game : MonoBehaviour
 	{
 		c_pop = GameObject.Find("Popup");
 		background_black = GameObject.Find("background_black");
+		background_black.SetActive(false);
 		C_gameData = new GameData();
 		C_messageWindow = new MessageWindow();
 		C_scoreGaugeWindow = new ScoreGaugeWindow();
@@ -93,6 +94,11 @@ public class Game : MonoBehaviour
 		}
 		openCardLabel.text = C_shuffleCard == null ? "" : C_shuffleCard.value.ToString();
 		deckLabel.text = C_gameData.m_cardDeck.Count.ToString();
+		// The back key: scPopup closes the open popup or opens the exit popup.
+		if (!GLOBAL_SM.bLoadingScene && Input.GetKeyDown(KeyCode.Escape) && GLOBAL_SM.str_ca_Command == null)
+		{
+			GLOBAL_SM.bExit = true;
+		}
 	}
 
 	// Deals the selected level's row: "cards" holds x,y,z,value,obstacle,obstacledata,mission,evert for each card
@@ -251,6 +257,12 @@ public class Game : MonoBehaviour
 	{
 		b_finish = true;
 		Singleton<SceneMng>.Instance.LoadLobbyScene();
+	}
+
+	// The continue offer's give-up: the mission fails for the deck run out.
+	public void GiveUpClick()
+	{
+		WaitMissionFail(0f, GameCommon.MISSION_FAIL_DECK);
 	}
 
 	public void WaitMissionFail(float seconds, int failCode)

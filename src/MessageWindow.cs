@@ -8,11 +8,12 @@ public class MessageWindow
 {
 	public MessageContinue C_messageContinue = new MessageContinue();
 
-	// The continue offer stops the game until it is bought or closed.
+	// The continue offer (on the dark background) stops the game until it is bought or given up.
 	public void continueMessagePopup(bool chanceBomb)
 	{
 		GAME_STATE.CURRENT_STATE = chanceBomb ? GAME_STATE.MESSAGECHANCEBOMB : GAME_STATE.MESSAGECONTINUE;
 		Game.b_GameStop = true;
+		Game.background_black.SetActive(true);
 	}
 
 	// The level is cleared: its stars and score are kept (the best of them), the next level opens, and the

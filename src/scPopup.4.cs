@@ -212,6 +212,40 @@ public partial class scPopup : MonoBehaviour {
 		else if ((m_tag.ToString()).Contains("itemshop_"))
 		{
 			temp_idx = int.Parse(m_tag.ToString().Substring(9));
+			if (game.define.SHOP.INGAME_ITEM_PRICE[temp_idx] <= EncryptedPlayerPrefs.decodingInt (game.define.GLOBAL_SM.jewelCnt))
+			{
+				if(game.define.GLOBAL_SM.bLogin)
+				{
+					Dictionary<string, string> args = new Dictionary<string, string>();
+					
+					if(game.define.GLOBAL_SM.NETWORK_KEY_OR != null){
+						args.Add("signed_key" , game.define.GLOBAL_SM.NETWORK_KEY_OR);
+					}
+					args.Add("device" , "android");
+					args.Add("userversion" , game.define.VERSION_CONTROL.APP_VERSION_ANDROID.ToString());
+					args.Add("target_item" , "ingame_item");
+					args.Add("target_id" , game.define.SHOP.INGAME_ITEM_IID[temp_idx].ToString());
+					item_idx = 4;
+					item_idx2 = temp_idx;
+					game.define.GLOBAL_SM.retry_type = game.define.GAME_STATE.NETWORK_BUYSHOP;
+					game.define.GLOBAL_SM.buyshop_target_item = "ingame_item";
+					game.define.GLOBAL_SM.buyshop_target_id = game.define.SHOP.INGAME_ITEM_IID[temp_idx].ToString();
+					if(game.define.CONST_VALUE.BEST_HTTP_HTTPS){
+						StartCoroutine(exchangePOST_Http (game.define.URL.EXCHANGE, args));
+					}else {
+						exchangePOST (game.define.URL.EXCHANGE, args);
+					}
+				}
+				else
+				{
+					buyItem(game.define.SHOP.INGAME_ITEM_PRICE[temp_idx],0,4,temp_idx);
+				}
+			}
+			else
+			{
+				PopupSequenceSave(game.define.GAME_STATE.POPUP_NEEDMOREJEWELS);
+				ClosePopup();
+			}
 		}
 		else if (m_tag == "magic_arrow")
 		{

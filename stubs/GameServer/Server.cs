@@ -196,11 +196,16 @@ namespace GameServer
                 ("waiting", collectable ? 0 : 14400), ("sendable", collectable ? 1 : 0),
             }.Select(v => "<" + v.Item1 + ">" + v.Item2 + "</" + v.Item1 + ">")) + "</row>";
 
-        // Jewels for coins, a life pack (the lives filled) or an upgrade, at the game's prices.
+        // Jewels for coins, a life pack (the lives filled), an upgrade or three of an in-game item, at the game's prices.
         void Exchange(string item, int id)
         {
-            int[] ids = item == "coin" ? SHOP.COINSTORE_IID : item == "life" ? SHOP.LIFESTORE_UPDATE_IID : SHOP.PETESSTORE_IID;
-            int[] prices = item == "coin" ? SHOP.COINSTORE_PRICE : item == "life" ? SHOP.LIFESTORE_UPDATE_PRICE : SHOP.PETESSTORE_PRICE;
+            var (ids, prices) = item switch
+            {
+                "coin" => (SHOP.COINSTORE_IID, SHOP.COINSTORE_PRICE),
+                "life" => (SHOP.LIFESTORE_UPDATE_IID, SHOP.LIFESTORE_UPDATE_PRICE),
+                "ingame_item" => (SHOP.INGAME_ITEM_IID, SHOP.INGAME_ITEM_PRICE),
+                _ => (SHOP.PETESSTORE_IID, SHOP.PETESSTORE_PRICE),
+            };
             int index = Array.IndexOf(ids, id);
             if (index < 0 || Jewels < prices[index])
                 return;
@@ -209,6 +214,8 @@ namespace GameServer
                 Coins += SHOP.COINSTORE_VALUE[index];
             else if (item == "life")
                 Lives = GAME_STATE.LIFE_MAX;
+            else if (item == "ingame_item")
+                Items[index] += 3;
             else
                 Upgrades.Add(id);
         }

@@ -102,11 +102,6 @@ namespace Player
                 NguiLabel("label_price", NguiButton("Price_btn0" + i, lives, "lifestore_" + (i + 5), layer, "ShopClick"));
             Resources.Register("Popup/ngui/14_heartshop 2", lives);
 
-            var jewels = new GameObject("20_jewelstore");
-            for (int i = 0; i < 5; i++)
-                NguiButton("jewelstore_" + i, jewels, "jewelstore_" + i, layer, "ShopClick");
-            Resources.Register("Popup/ngui/20_jewelstore", jewels);
-
             var magic = new GameObject("13_magicshop");
             for (int i = 1; i <= 6; i++)
             {
@@ -117,26 +112,9 @@ namespace Player
             NguiButton("btn_arrow", magic, "magic_arrow", layer, "ShopClick");
             Resources.Register("Popup/ngui/13_magicshop", magic);
 
-            foreach (var name in new[] { "06_needmorecoins", "07_needmorejewels", "08_needmorelives" })
-            {
-                var needMore = new GameObject(name);
-                NguiButton("btn_gotoshop", needMore, "gotoshop", layer, "NeedMoreClick");
-                NguiButton("btn_nothanks", needMore, "nothanks", layer, "NeedMoreClick");
-                Resources.Register("Popup/ngui/" + name, needMore);
-            }
-
             var rating = new GameObject("Rating_popup");
             NguiButton("btn_rate", rating, "Untagged", layer, "RatingClick");
             Resources.Register("Popup/ngui/Rating_popup", rating);
-
-            var exit = new GameObject("25_exit");
-            NguiButton("btn_yes", exit, "exit_yes", layer, "ExitClick");
-            NguiButton("btn_no", exit, "exit_no", layer, "ExitClick");
-            Resources.Register("Popup/ngui/25_exit", exit);
-
-            var lost = new GameObject("15_connectionlost");
-            NguiButton("btn_retry", lost, "net_retry", layer, "ConnectionLostClick");
-            Resources.Register("Popup/ngui/15_connectionlost", lost);
 
             var update = new GameObject("26_versioncheck");
             NguiLabel("label_update", update);

@@ -232,5 +232,111 @@ namespace Tests
             SHOP.INGAME_ITEM_COUNT[SHOP.HAMMER] = 3;
             SHOP.INGAME_ITEM_COUNT[SHOP.WAND] = 3;
         }
+
+        [Fact]
+        public void Back_ClosesTheOpenPopupElseOpensTheExitPopup()
+        {
+            Play(1);
+            Lobby.Click("btn_help");
+            Lobby.Run("wait 0.1");
+            Assert.Equal("18_tutorial_help", OpenPopup());
+            Lobby.Run("back");
+            Lobby.Run("wait 0.1");
+            Assert.Null(OpenPopup());
+            Assert.False(GLOBAL_SM.bShowpopup);
+
+            Lobby.Run("back");
+            Lobby.Run("wait 0.1");
+            Assert.Equal("25_exit", OpenPopup());
+            Lobby.Click("btn_no");
+            Assert.Null(OpenPopup());
+        }
+
+        [Fact]
+        public void ItemBuy_TooFewJewelsOffersMoreAndThenTheGame_EnoughBuysThree()
+        {
+            GLOBAL_SM.JewelCnt = 0;
+            SHOP.INGAME_ITEM_COUNT[SHOP.MAGNET] = 0;
+            Play(1);
+            Lobby.Click("item_magnet");
+            Lobby.Run("wait 0.1");
+            Lobby.Click("btn_buy");
+            Lobby.Run("wait 0.1");
+            Assert.Equal("07_needmorejewels", OpenPopup());
+            Lobby.Run("back");
+            Lobby.Run("wait 0.1");
+            Assert.Null(OpenPopup());
+            Assert.Equal("0", Label("label_magnet"));
+
+            StoreAnswers.Pay = true;
+            try
+            {
+                Lobby.Click("BtnIapIngame_jewel_50");
+                Lobby.Run("wait 0.2");
+            }
+            finally
+            {
+                StoreAnswers.Pay = false;
+            }
+            Lobby.Click("item_magnet");
+            Lobby.Run("wait 0.1");
+            Assert.Equal(SHOP.INGAME_ITEM_PRICE[2].ToString(), Label("btn_buy/txt_price"));
+            Lobby.Click("btn_buy");
+            Assert.Null(OpenPopup());
+            Assert.Equal("3", Label("label_magnet"));
+            Assert.Equal(50 - SHOP.INGAME_ITEM_PRICE[2], GLOBAL_SM.JewelCnt);
+            Assert.Equal((50 - SHOP.INGAME_ITEM_PRICE[2]).ToString(), Label("label_jewel"));
+            EngineLoop.ReloadPlayerPrefs();
+            c_data.loadLocalGameData();
+            Assert.Equal(50 - SHOP.INGAME_ITEM_PRICE[2], GLOBAL_SM.JewelCnt);
+        }
+
+        [Fact]
+        public void Retry_ThePlayPopupsStartDealsTheLevelAfresh()
+        {
+            Play(1);
+            Lobby.Click("card_18");
+            Assert.Equal("5", Label("open_card"));
+            Lobby.Click("btn_setting");
+            Lobby.Click("btn_retry");
+            Lobby.Run("wait 0.1");
+            var printed = Lobby.Printed(() =>
+            {
+                Lobby.Click("22_play/btn_start");
+                Lobby.Run("wait 0.5");
+            });
+            Assert.Contains("level_start  level=1", printed);
+            Assert.True(Lobby.Shown("card_18"));
+            Assert.Equal("6", Label("open_card"));
+            Assert.Equal("23", Label("deck"));
+            Assert.Equal(0, Game.C_gameData.getscore());
+            Assert.Null(OpenPopup());
+        }
+
+        [Fact]
+        public void NoMoveLeft_ShowsTheContinueOfferAndGivingUpFailsTheMission()
+        {
+            Play(1);
+            for (int turn = 1; turn <= 23; turn++)
+                Lobby.Click("deck");
+            Assert.False(Lobby.Shown("message_continue"));
+            // The 1 onto the last card, a king: no free card is one apart from it and the deck is empty.
+            Lobby.Click("card_19");
+            Assert.True(Lobby.Shown("message_continue"));
+            Assert.Equal(GAME_STATE.MESSAGECONTINUE, GAME_STATE.CURRENT_STATE);
+            Lobby.Click("card_20");
+            Assert.True(Lobby.Shown("card_20"));
+
+            var printed = Lobby.Printed(() =>
+            {
+                Lobby.Click("btn_giveup");
+                Lobby.Run("wait 0.5");
+            });
+            Assert.Contains("level_failed  level=1", printed);
+            Assert.Equal(GameCommon.MISSION_FAIL_DECK, Game.C_gameData.m_FailCode);
+            Assert.Equal((int)GAME_STATE.eSTATE.LOSESHOW, GAME_STATE.CURRENT_STATE);
+            Assert.True(Lobby.Shown("Play/BtnPlay"));
+            GAME_STATE.CURRENT_STATE = 0;
+        }
     }
 }

@@ -230,6 +230,32 @@ namespace Tests
         }
 
         [Fact]
+        public void SignedIn_AStageBallStartsItsLevelAndAnInGameItemIsBoughtFromTheServer()
+        {
+            SignIn();
+            Click("level1");
+            Click("22_play/btn_start");
+            Run("wait 0.5");
+            Assert.True(Shown("tk2dCamera"));
+            Assert.Equal(1, GLOBAL_SM.select_level);
+
+            SHOP.INGAME_ITEM_COUNT[SHOP.WAND] = 0;
+            Click("item_wand");
+            Run("wait 0.1");
+            Click("btn_buy");
+            Run("wait 0.5");
+            Assert.Equal("ingame_item", Last("exchange").fields["target_item"]);
+            Assert.Equal(SHOP.INGAME_ITEM_IID[1].ToString(), Last("exchange").fields["target_id"]);
+            Assert.Equal(6, server.Items[1]);
+            Assert.Equal(100 - SHOP.INGAME_ITEM_PRICE[1], server.Jewels);
+            Assert.Equal(6, SHOP.INGAME_ITEM_COUNT[SHOP.WAND]);
+            Assert.Equal("6", Host.Find("label_wand").GetComponent<UILabel>().text);
+            Assert.Equal((100 - SHOP.INGAME_ITEM_PRICE[1]).ToString(), Host.Find("label_jewel").GetComponent<UILabel>().text);
+            Assert.Null(OpenPopup());
+            SHOP.INGAME_ITEM_COUNT = new[] { 3, 3, 3 };
+        }
+
+        [Fact]
         public void ServerDown_LosesTheConnectionAndTheRetryResendsTheCollect()
         {
             SignIn();
