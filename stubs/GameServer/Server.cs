@@ -196,7 +196,8 @@ namespace GameServer
                 ("waiting", collectable ? 0 : 14400), ("sendable", collectable ? 1 : 0),
             }.Select(v => "<" + v.Item1 + ">" + v.Item2 + "</" + v.Item1 + ">")) + "</row>";
 
-        // Jewels for coins, a life pack (the lives filled), an upgrade or three of an in-game item, at the game's prices.
+        // Jewels for coins, a life pack (the lives filled), an upgrade or an in-game item (three held, as a guest's buy
+        // gives), at the game's prices.
         void Exchange(string item, int id)
         {
             var (ids, prices) = item switch
@@ -215,7 +216,7 @@ namespace GameServer
             else if (item == "life")
                 Lives = GAME_STATE.LIFE_MAX;
             else if (item == "ingame_item")
-                Items[index] += 3;
+                Items[index] = 3;
             else
                 Upgrades.Add(id);
         }

@@ -232,6 +232,7 @@ namespace Tests
         [Fact]
         public void SignedIn_AStageBallStartsItsLevelAndAnInGameItemIsBoughtFromTheServer()
         {
+            server.Items[1] = 0;
             SignIn();
             Click("level1");
             Click("22_play/btn_start");
@@ -246,10 +247,10 @@ namespace Tests
             Run("wait 0.5");
             Assert.Equal("ingame_item", Last("exchange").fields["target_item"]);
             Assert.Equal(SHOP.INGAME_ITEM_IID[1].ToString(), Last("exchange").fields["target_id"]);
-            Assert.Equal(6, server.Items[1]);
+            Assert.Equal(3, server.Items[1]);
             Assert.Equal(100 - SHOP.INGAME_ITEM_PRICE[1], server.Jewels);
-            Assert.Equal(6, SHOP.INGAME_ITEM_COUNT[SHOP.WAND]);
-            Assert.Equal("6", Host.Find("label_wand").GetComponent<UILabel>().text);
+            Assert.Equal(3, SHOP.INGAME_ITEM_COUNT[SHOP.WAND]);
+            Assert.Equal("3", Host.Find("label_wand").GetComponent<UILabel>().text);
             Assert.Equal((100 - SHOP.INGAME_ITEM_PRICE[1]).ToString(), Host.Find("label_jewel").GetComponent<UILabel>().text);
             Assert.Null(OpenPopup());
             SHOP.INGAME_ITEM_COUNT = new[] { 3, 3, 3 };
