@@ -15,7 +15,7 @@ public static class C_CardEventManager
 			Game.C_gameData.m_combo++;
 			Game.C_gameData.m_maxCombo = System.Math.Max(Game.C_gameData.m_maxCombo, Game.C_gameData.m_combo);
 			Game.C_gameData.m_removedCount++;
-			Game.C_gameData.addScore(100 * Game.C_gameData.m_combo, false);
+			Game.C_gameData.addScore(100 * Game.C_gameData.m_combo, Game.C_gameData.m_isDoubleScore);
 			Game.C_undoWindow.m_lastMoved = card;
 			Game.C_undoWindow.m_lastOpen = Game.C_shuffleCard;
 			Game.C_shuffleCard = card;

@@ -140,6 +140,19 @@ public class Game : MonoBehaviour
 		C_gameData.m_cardDeck = new List<int>(System.Array.ConvertAll(row["deck"].Split(','), int.Parse));
 		C_shuffleCard = null;
 		openDeckCard();
+		// The magic items bought on the Play screen, each for this level only: a card more in the deck, a joker on the
+		// open pile, the score counted double.
+		MagicItemManager magicItems = Singleton<MagicItemManager>.Instance;
+		if (magicItems.HasItem(eMagicItem.extracard))
+		{
+			C_gameData.addDeckCards(1);
+		}
+		if (magicItems.HasItem(eMagicItem.jokercard))
+		{
+			C_jokerWindow.ClickBuy();
+		}
+		C_gameData.m_isDoubleScore = magicItems.HasItem(eMagicItem.multiplier);
+		magicItems.Clear();
 		SolitaireUtil.CardActivationEfffect();
 		SolitaireUtil.highlightCardCheck(false);
 	}

@@ -17,6 +17,8 @@ public class GameData
 	public int m_maxCombo;
 	public int m_removedCount;
 	public float m_playTime;
+	// The multiplier bought for this level: every move scores double.
+	public bool m_isDoubleScore;
 	int m_score;
 
 	// A doubled score counts twice.

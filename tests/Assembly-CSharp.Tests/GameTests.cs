@@ -338,5 +338,44 @@ namespace Tests
             Assert.True(Lobby.Shown("Play/BtnPlay"));
             GAME_STATE.CURRENT_STATE = 0;
         }
+
+        [Fact]
+        public void MagicItems_TakeEffectInTheNextGameOnceAndAreOfferedAgain()
+        {
+            GLOBAL_SM.coinCnt = 3000 + 3600 + 4800;
+            GLOBAL_SM.localGameInfo = new Dictionary<int, Dictionary<string, int>>();
+            GLOBAL_SM.max_level = GLOBAL_SM.select_level = 1;
+            GAME_STATE.CURRENT_STATE = 0;
+            Lobby.Load();
+            Lobby.Click("Stage1");
+            foreach (var (slot, popup) in new[] { ("Itemextracard", "MagicItemExtracard"), ("Itemjokercard", "MagicItemJokercard"), ("Itemmultiplier", "MagicItemMultiplier") })
+            {
+                Lobby.Click(slot + "/BtnBuy");
+                Lobby.Click(popup + "/BtnBuy");
+                Lobby.Run("wait 0.1");
+            }
+            Assert.Equal(0, GLOBAL_SM.coinCnt);
+            Lobby.Click("BtnPlay");
+            Lobby.Run("wait 0.5");
+
+            // Level 1 deals 23 cards to the deck and a 6 as the open card; the 5 in front scores 100 a move.
+            Assert.Equal(CardCommon.CARD_NUMBER_JOKER.ToString(), Label("open_card"));
+            Assert.Equal("24", Label("deck"));
+            Lobby.Click("card_18");
+            Assert.Equal(200, Game.C_gameData.getscore());
+            Assert.False(Singleton<MagicItemManager>.Instance.HasItem(eMagicItem.multiplier));
+
+            Play(1);
+            Assert.Equal("6", Label("open_card"));
+            Assert.Equal("23", Label("deck"));
+            Lobby.Click("card_18");
+            Assert.Equal(100, Game.C_gameData.getscore());
+            Lobby.Load();
+            Lobby.Click("Stage1");
+            Lobby.Run("wait 0.1");
+            Assert.True(Lobby.Shown("Itemextracard/Add"));
+            Assert.True(Lobby.Shown("Itemjokercard/Add"));
+            Assert.True(Lobby.Shown("Itemmultiplier/Add"));
+        }
     }
 }
