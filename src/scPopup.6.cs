@@ -89,9 +89,17 @@ public partial class scPopup : MonoBehaviour
     // The free key's countdown on the unlock popup; the lobby writes it.
     public GameObject free_key_time_text;
 
+    // A purchase the store does not complete ends its loading; the store stays open and nothing is delivered.
+    void Awake()
+    {
+        mInAppManager.purchaseFailed += (productId, error) => setLoading(false);
+    }
+
+    // The open popup's own label first: the scene may hold another of the same name.
     void SetLabel(string name, string text)
     {
-        GameObject go = GameObject.Find(name);
+        Transform own = PopupObject == null ? null : PopupObject.transform.Find(name);
+        GameObject go = own != null ? own.gameObject : GameObject.Find(name);
         if (go != null)
         {
             go.GetComponent<UILabel>().text = text;

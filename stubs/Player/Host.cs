@@ -78,7 +78,7 @@ namespace Player
         }
 
         // One touch from the middle of the screen, moved DY pixels up (down when negative) over six frames and lifted
-        // while still moving.
+        // while still moving; each frame takes its real time, as the lobby times the finger by the clock.
         static void Drag(float dy)
         {
             var start = new Vector2(100, 480);
@@ -87,6 +87,7 @@ namespace Player
                 var phase = i == 0 ? TouchPhase.Began : i == 6 ? TouchPhase.Ended : TouchPhase.Moved;
                 Input.touches.Add(new Touch { phase = phase, position = new Vector2(start.x, start.y + dy * i / 6) });
                 EngineLoop.Frame();
+                System.Threading.Thread.Sleep(TimeSpan.FromSeconds(EngineLoop.FrameTime));
             }
         }
 

@@ -122,16 +122,20 @@ namespace Player
             NguiButton("btn_close", update, "Untagged", versionCheck, "onVersionUpdateCloseClick");
             Resources.Register("Popup/ngui/26_versioncheck", update);
 
+            // The clear popup has the stars and the score; the fail popup only the stage.
             foreach (var name in new[] { "21_clear", "23_fail" })
             {
                 var result = new GameObject(name);
                 NguiLabel("label_stage", result);
-                NguiLabel("label_score", result);
-                foreach (var star in Enumerable.Range(1, 3))
-                    Node("star_" + star, result);
+                if (name == "21_clear")
+                {
+                    NguiLabel("label_score", result);
+                    foreach (var star in Enumerable.Range(1, 3))
+                        Node("star_" + star, result);
+                    NguiButton("btn_share", result, "clear_share", layer, "ResultClick");
+                }
                 Node("icon_check", NguiButton("btn_share_choice", result, "share_choice", layer, "ResultClick"));
                 NguiButton("btn_tryagain", result, "tryAgain", layer, "ResultClick");
-                NguiButton("btn_share", result, "clear_share", layer, "ResultClick");
                 Resources.Register("Popup/ngui/" + name, result);
             }
 
@@ -193,7 +197,8 @@ namespace Player
                     var reward = Node("star_reward" + zone + "_0" + box, stage);
                     NguiLabel("label_box", reward);
                     NguiButton("icon_tbox" + zone.ToString("D2") + "_0" + box, reward, "Untagged", camera, "clickToolTip").AddComponent<UISprite>();
-                    var tooltip = Node("tooltip_" + zone + "_0" + box, stage);
+                    // The box's tooltip goes with the box; drawTbox fills it and hides it until the box is tapped.
+                    var tooltip = Node("tooltip_" + zone + "_0" + box, reward);
                     NguiLabel("label_stars", tooltip);
                     NguiLabel("label_reward", tooltip);
                 }

@@ -121,11 +121,12 @@ namespace Tests
         {
             Load(new[] { 3 });
             var map = Host.Find("Map_Skin").transform;
-            Run("drag -100");
+            // A fifth of a second's drag of 200: the map follows the finger, then flings on, short of the map's end.
+            Run("drag -200");
             var dragged = map.position.y;
-            Assert.True(dragged < 0);
+            Assert.Equal(-200 * CONST_VALUE.NGUI_SCALE, dragged, 3);
             Run("wait 0.5");
-            Assert.True(map.position.y < dragged);
+            Assert.True(map.position.y < dragged && map.position.y > -600 * CONST_VALUE.NGUI_SCALE);
             Assert.True(Shown("btn_home"));
 
             Click("btn_home");
@@ -178,6 +179,14 @@ namespace Tests
             Click("btn_gotoshop");
             Run("wait 0.1");
             Assert.Equal("20_jewelstore", OpenPopup());
+            // The store declines the purchase: the loading ends, nothing is delivered, and back closes the store (the
+            // life store it came from opens again).
+            Click("jewelstore_0");
+            Assert.False(GLOBAL_SM.bLoading);
+            Assert.Equal(0, EncryptedPlayerPrefs.decodingInt(GLOBAL_SM.jewelCnt));
+            Run("back");
+            Run("wait 0.1");
+            Assert.Equal("14_heartshop 2", OpenPopup());
 
             EngineLoop.ReloadPlayerPrefs();
             c_data.loadLocalGameData();
@@ -290,6 +299,7 @@ namespace Tests
             Click("btn_tryagain");
             Run("wait 0.1");
             Assert.Equal("22_play", OpenPopup());
+            Assert.Equal("3", Label("22_play/label_stage"));
             EngineLoop.ReloadPlayerPrefs();
             c_data.loadLocalGameData();
             Assert.True(GAME_STATE.MAGIC_TOOL_SHOW[0]);
@@ -297,6 +307,18 @@ namespace Tests
             Load(new[] { 3, 3, 2 }, (int)GAME_STATE.eSTATE.LOSESHOW);
             Assert.Equal("23_fail", OpenPopup());
             Assert.Equal(4, GLOBAL_SM.max_level);
+
+            // The zone's sixth star: its first box opens once the result closes, and its coin pouch plays on the map.
+            Load(new[] { 3, 2 });
+            GLOBAL_SM.localGameInfo = Cleared(3, 3);
+            GAME_STATE.CURRENT_STATE = (int)GAME_STATE.eSTATE.WIN;
+            var coins = GLOBAL_SM.coinCnt;
+            Run("scene LobbyScene");
+            Run("wait 0.1");
+            Run("back");
+            Run("wait 0.3");
+            Assert.True(Shown("coinpouch_ani"));
+            Assert.Equal(coins + 500, GLOBAL_SM.coinCnt);
             GAME_STATE.CURRENT_STATE = 0;
         }
 

@@ -184,6 +184,9 @@ namespace Tests
             Assert.Equal(3800, GLOBAL_SM.coinCnt);
             Assert.Equal("28_coincard_total", OpenPopup());
             Assert.Equal(0, server.FreeSpins);
+            // The total in the popup's own label, not in the event icon's of the same name.
+            Assert.Equal("200", Label("28_coincard_total/label_count"));
+            Assert.Equal("1", Label("thanksgiving_anchor/btn/label_count"));
         }
 
         [Fact]
