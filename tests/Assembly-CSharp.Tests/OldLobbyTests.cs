@@ -38,6 +38,8 @@ namespace Tests
             GLOBAL_SM.bRetry_net = GLOBAL_SM.bConnect = GLOBAL_SM.bConnectionload = GLOBAL_SM.bNextLevel = false;
             GLOBAL_SM.retry_type = 0;
             GLOBAL_SM.popup_idx = 0;
+            GLOBAL_SM.TboxAniCnt = 0;
+            GLOBAL_SM.bTboxAni = GLOBAL_SM.bTboxAniStart = GLOBAL_SM.bTboxAniEnd = false;
             Run("scene LobbyScene");
             Run("wait 0.1");
         }
