@@ -1,7 +1,8 @@
 // Stand-in for the sign-in (a sign-in service, done by the older loading scene, which is not in the tree): asked
 // by the settings popup's log in (CURRENT_STATE 9) it takes the signed key, the player and the ranking from the game
-// server's friends list and leaves them where the lobby reads a sign-in (GLOBAL_SM, c_xmlLoad); log out (state 10)
-// makes the player a guest again. Either way the lobby is loaded next.
+// server's friends list and leaves them where the lobby reads a sign-in (GLOBAL_SM, c_xmlLoad); with no server the
+// player stays a guest and the lobby shows the connection lost; log out (state 10) makes the player a guest again.
+// Either way the lobby is loaded next.
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
@@ -48,6 +49,7 @@ namespace Player
             {
                 Debug.Log("[SignIn] no game server: " + e.InnerException?.Message);
                 GAME_STATE.CURRENT_STATE = 0;
+                c_util.connectionLost();
                 return;
             }
             var rows = answer.Elements("row")
@@ -65,13 +67,13 @@ namespace Player
             GLOBAL_SM.s_numOfRankinList = rows.Count;
             GLOBAL_SM.friendsTime = null;
             GLOBAL_SM.NETWORK_KEY_OR = answer.Element("signed_key").Value;
-            GLOBAL_SM.bLogin = true;
+            GLOBAL_SM.bLogin = GLOBAL_SM.bLogin_pre = true;
             Debug.Log("[SignIn] signed in as " + me["fb_name"]);
         }
 
         public static void Out()
         {
-            GLOBAL_SM.bLogin = false;
+            GLOBAL_SM.bLogin = GLOBAL_SM.bLogin_pre = false;
             GLOBAL_SM.NETWORK_KEY_OR = null;
             GLOBAL_SM.s_numOfRankinList = 0;
             GAME_STATE.CURRENT_STATE = 0;

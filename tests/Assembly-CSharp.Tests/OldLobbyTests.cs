@@ -22,7 +22,7 @@ namespace Tests
                 GLOBAL_SM.m_eventTime = DateTime.Now.AddDays(1);
                 c_data.saveMobileEvent();
             }
-            GLOBAL_SM.bLogin = false;
+            GLOBAL_SM.bLogin = GLOBAL_SM.bLogin_pre = false;
             GLOBAL_SM.NETWORK_KEY_OR = null;
             GLOBAL_SM.localGameInfo = Cleared(stars);
             GLOBAL_SM.max_level = GLOBAL_SM.max_level_web = GLOBAL_SM.select_level = maxLevel > 0 ? maxLevel : stars.Length + 1;

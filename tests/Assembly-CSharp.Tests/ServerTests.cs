@@ -50,6 +50,7 @@ namespace Tests
             Run("wait 0.5");
             Assert.True(GLOBAL_SM.bLogin);
             Assert.Equal(server.SignedKey, GLOBAL_SM.NETWORK_KEY_OR);
+            Assert.False(Shown("guestText"));
         }
 
         (string path, Dictionary<string, string> fields) Last(string path) => server.Requests.Last(r => r.path == path);
@@ -262,6 +263,17 @@ namespace Tests
         [Fact]
         public void ServerDown_LosesTheConnectionAndTheRetryResendsTheCollect()
         {
+            // No server to sign in with: still a guest, told that the connection is lost.
+            server.Stop();
+            Load(new[] { 3 });
+            Click("btn_option");
+            Click("loginBtn");
+            Run("wait 0.5");
+            Assert.False(GLOBAL_SM.bLogin);
+            Assert.True(Shown("guestText"));
+            Assert.Equal("15_connectionlost", OpenPopup());
+            server = Up(new Server());
+
             SignIn();
             server.Stop();
             Click("collect_btn1");
