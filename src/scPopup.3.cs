@@ -534,6 +534,7 @@ public partial class scPopup : MonoBehaviour
 					bodyMsg += "," + c_xmlLoad.inviteObj[i]["uid"];
 				}
 			}
+			keyStrInvite = bodyMsg;
 
 			
 			// Type 1 slides the row out without changing the mail count.
@@ -550,6 +551,7 @@ public partial class scPopup : MonoBehaviour
 					bodyMsg += "," + c_xmlLoad.inviteObj[i + 49]["uid"];
 				}
 			}
+			keyStrInvite = bodyMsg;
 			messageCenterControll(1, IdxInvite2, 1);
 		}else if(m_tag.ToString().Equals("rank_invite")) {
 			

@@ -1,7 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using BestHTTP;
+using Facebook.Unity;
 using game.define;
 
 /// <summary>
@@ -74,6 +76,7 @@ public partial class scPopup : MonoBehaviour
     int cntRequest, cntCoin, cntNormal, cntKey_request, cntBooster, cntResponse, cntInvite2;
     string keyStrBoosterRequest;
     string keyStrNormal;
+    string keyStrInvite;
 
     // Check boxes of the result and event popups.
     bool bclearShare;
@@ -93,6 +96,40 @@ public partial class scPopup : MonoBehaviour
     void Awake()
     {
         mInAppManager.purchaseFailed += (productId, error) => setLoading(false);
+    }
+
+    // The social sends: each goes through the network's request dialog to the friends chosen (or the senders of the
+    // mails it answers), and the request the dialog made is what scLobby sends to the server.
+    void SendAppRequests()
+    {
+        AppRequest(ref GLOBAL_SM.sendLifeFlag, keyStrNormal ?? Senders("normal"), () => GLOBAL_SM.networkSendLifeFlag = true);
+        AppRequest(ref GLOBAL_SM.requestLifeFlag, Senders("request"), () => GLOBAL_SM.networkRequestLifeFlag = true);
+        AppRequest(ref GLOBAL_SM.sendKeyFlag, Senders("key"), () => GLOBAL_SM.networkSendKeyFlag = true);
+        AppRequest(ref GLOBAL_SM.boosterFlag, Senders("booster"), () => GLOBAL_SM.networkBoosterFlag = true);
+        AppRequest(ref GLOBAL_SM.boosterRequestFlag, keyStrBoosterRequest, () => GLOBAL_SM.networkBoosterRequestFlag = true);
+        AppRequest(ref GLOBAL_SM.inviteFlag, keyStrInvite, () => GLOBAL_SM.networkInviteFlag = true);
+    }
+
+    void AppRequest(ref bool flag, string to, System.Action send)
+    {
+        if (!flag)
+        {
+            return;
+        }
+        flag = false;
+        FB.AppRequest("Solitaire", to == null ? null : to.Split(','), callback: result =>
+        {
+            if (!result.Cancelled && string.IsNullOrEmpty(result.Error))
+            {
+                GLOBAL_SM.fbRequestString = result.RawResult;
+                send();
+            }
+        });
+    }
+
+    string Senders(string type)
+    {
+        return mcModel == null ? null : string.Join(",", System.Array.FindAll(mcModel, mail => mail.type == type).Select(mail => mail.senderUID));
     }
 
     // The open popup's own label first: the scene may hold another of the same name.
@@ -142,6 +179,12 @@ public partial class scPopup : MonoBehaviour
         if (GLOBAL_SM.bTboxAni)
         {
             GLOBAL_SM.bTboxAniStart = true;
+        }
+        // The friends' help follows the message center that the lobby opened on entry.
+        if (GLOBAL_SM.bshowHelp && GLOBAL_SM.popup_idx == GAME_STATE.POPUP_MESSAGECENTER)
+        {
+            GLOBAL_SM.bshowHelp = false;
+            GLOBAL_SM.popupSequence.Add(GAME_STATE.POPUP_HELP_FRIENDS);
         }
         Destroy(PopupObject);
         PopupObject = null;
@@ -422,17 +465,11 @@ public partial class scPopup : MonoBehaviour
         this.CallPopup(GAME_STATE.POPUP_MESSAGECENTER, "11_messagecenter");
         this.setMc_item();
         this.mc_item = new List<GameObject>();
-        this.IdxRequest = this.IdxCoin = this.IdxNormal = this.IdxKey = this.IdxBooster = this.IdxResponse = 0;
         this.cntRequest = this.cntCoin = this.cntNormal = this.cntKey_request = this.cntBooster = this.cntResponse = this.cntInvite2 = 0;
         this.keyStrBoosterRequest = null;
         this.keyStrNormal = null;
-        // One row a mail, named after the row's index; the rows of one kind are counted for "accept all".
         for (int i = 0; this.mcModel != null && i < this.mcModel.Length; i++)
         {
-            GameObject row = c_util.LoadScrollPopupPrefab("Msg_Grid", "Popup/ngui/mc_item", "Popup");
-            row.name = "mc_item" + i;
-            row.GetComponentInChildren<UILabel>().text = this.mcModel[i].senderName;
-            this.mc_item.Add(row);
             switch (this.mcModel[i].type)
             {
             case "request": this.cntRequest++; break;
@@ -443,10 +480,32 @@ public partial class scPopup : MonoBehaviour
             default: this.cntNormal++; break;
             }
         }
-        this.IdxInvite = this.mc_item.Count;
-        this.IdxInvite2 = this.mc_item.Count + 1;
+        // A row a kind of mail, with its count; the row's button answers all the mails of its kind.
+        this.IdxRequest = this.AddMcRow("request", this.cntRequest);
+        this.IdxCoin = this.AddMcRow("coin", this.cntCoin);
+        this.IdxNormal = this.AddMcRow("normal", this.cntNormal);
+        this.IdxKey = this.AddMcRow("key", this.cntKey_request);
+        this.IdxBooster = this.AddMcRow("booster", this.cntBooster);
+        this.IdxResponse = this.AddMcRow("response", this.cntResponse);
+        // The friends to invite, 49 a row.
+        this.cntInvite2 = System.Math.Max(0, c_xmlLoad.inviteObj.Count - 49);
+        this.IdxInvite = this.AddMcRow("invite", System.Math.Min(c_xmlLoad.inviteObj.Count, 49));
+        this.IdxInvite2 = this.AddMcRow("invite2", this.cntInvite2);
         this.maxPerLine = this.mc_item.Count;
         GameObject.Find("Msg_Grid").GetComponent<UIGrid>().Reposition();
+    }
+
+    // The message center's row of a kind of mail, if there is any: its index in mc_item, else -1.
+    int AddMcRow(string kind, int count)
+    {
+        if (count == 0)
+        {
+            return -1;
+        }
+        GameObject row = c_util.LoadScrollPopupPrefab("Msg_Grid", "Popup/ngui/mc_item_" + kind, "Popup");
+        row.GetComponentInChildren<UILabel>().text = count.ToString();
+        this.mc_item.Add(row);
+        return this.mc_item.Count - 1;
     }
 
     public void DrawHelpFriends()
@@ -457,10 +516,10 @@ public partial class scPopup : MonoBehaviour
             return;
         }
         this.CallPopup(GAME_STATE.POPUP_HELP_FRIENDS, "12_helpfriends");
-        // Three friends a slot; none is chosen at first.
+        // The friends of the ranking, three a slot; none is chosen at first.
         this.help_Friend_slot = new List<GameObject>();
         this.Firend_help_select = new List<bool>();
-        for (int i = 0; i < c_xmlLoad.inviteObj.Count && i < 49; i++)
+        for (int i = 0; i < GLOBAL_SM.friendsModel2.Length && i < 48; i++)
         {
             if (i % 3 == 0)
             {

@@ -44,6 +44,7 @@ public partial class scPopup : MonoBehaviour {
                 c_util.connectionLost();
             }
         }
+        SendAppRequests();
         // The back-button flag is cleared before the guards below. A press during loading, an
         // animation or a scene load is therefore dropped, not kept for later.
         if (GLOBAL_SM.bExit) {

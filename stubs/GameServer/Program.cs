@@ -13,6 +13,7 @@ namespace GameServer
             // LATEST_VERSION: a newer version than the client's makes the server offer the update.
             if (int.TryParse(Environment.GetEnvironmentVariable("LATEST_VERSION"), out var latest))
                 server.LatestVersion = latest;
+            server.Answered = (path, answer) => Console.WriteLine("[GameServer] " + path + ": " + answer);
             server.Start(game.define.URL.BASE);
             Console.WriteLine("[GameServer] listening at " + game.define.URL.BASE + " (signed key " + server.SignedKey + ")");
             var stop = new ManualResetEvent(false);

@@ -56,6 +56,14 @@ namespace GameServer
             new Friend { uid = "1002", name = "Ben", level = 5, stars = 12, bonus = 300 },
             new Friend { uid = "1003", name = "Cid", level = 3, stars = 6, bonus = 0 },
         };
+        // The mails waiting for the player, as a sign-in hands them: a life asked for, a life given, a key asked for, a
+        // booster given.
+        public readonly List<Dictionary<string, string>> Mails = new List<Dictionary<string, string>>
+        {
+            Mail("1001", "Ann", "request"), Mail("1002", "Ben", "normal"), Mail("1003", "Cid", "key"), Mail("1001", "Ann", "booster"),
+        };
+        // Each request's address and answer, as it is answered.
+        public Action<string, string> Answered;
         // Every request, in order: its address and fields.
         public readonly List<(string path, Dictionary<string, string> fields)> Requests = new List<(string, Dictionary<string, string>)>();
 
@@ -102,6 +110,7 @@ namespace GameServer
                     Requests.Add((path, fields));
                     answer = Answer(path, fields);
                 }
+                Answered?.Invoke(path, answer);
                 if (answer == null)
                 {
                     context.Response.StatusCode = 404;
@@ -182,11 +191,17 @@ namespace GameServer
                         ("event_thanksgiving", ThanksEventSeconds), ("event_thanksgiving_finish", ThanksEventSeconds),
                         ("event_thanksgiving_userinfo", ThanksCount), ("event_thanksgiving_normal_gacha_cnt", 0),
                         ("event_thanksgiving_normal_special_cnt", 0));
-                    return player.Replace("</result>", string.Concat(rows) + "</result>");
+                    var mails = Mails.Select(mail => "<mail><recvuid>" + Uid + "</recvuid>" + string.Concat(mail.Select(v => "<" + v.Key + ">" + v.Value + "</" + v.Key + ">")) + "</mail>");
+                    return player.Replace("</result>", string.Concat(rows) + string.Concat(mails) + "</result>");
                 default:
                     return null;
             }
         }
+
+        static Dictionary<string, string> Mail(string uid, string name, string type) => new Dictionary<string, string>
+        {
+            { "senduid", uid }, { "type", type }, { "fb_name", name }, { "fb_fname", name }, { "fb_imgsrc", "" },
+        };
 
         static string Row(string uid, string name, int coin, int jewel, int level, int star, bool collectable) =>
             "<row>" + string.Concat(new (string, object)[]

@@ -168,6 +168,31 @@ namespace Player
             NguiLabel("label_ex_0", Node("reload_txt", reload));
             Resources.Register("Popup/ngui/ReloadPopup", reload);
 
+            // The message center: a row a kind of mail, its button answering all the mails of that kind.
+            var messages = new GameObject("11_messagecenter");
+            Node("Msg_Grid", messages).AddComponent<UIGrid>();
+            Resources.Register("Popup/ngui/11_messagecenter", messages);
+            foreach (var (kind, tag) in new[] { ("request", "mc_life_send"), ("coin", "mc_coin_gave"), ("normal", "mc_life_gave"), ("key", "mc_key_send"),
+                ("booster", "mc_booster"), ("response", "mc_item_send"), ("invite", "mc_invite"), ("invite2", "mc_invite2") })
+            {
+                var row = new GameObject("mc_item_" + kind);
+                NguiLabel("label_count", row);
+                NguiButton("btn_" + kind, row, tag, layer, "MessageClick");
+                Resources.Register("Popup/ngui/mc_item_" + kind, row);
+            }
+            // The friends' help: sixteen slots of three friends, each with its check.
+            var help = new GameObject("12_helpfriends");
+            for (int slot = 0; slot < 16; slot++)
+            {
+                var friends = Node("help_slot" + slot, help);
+                for (int k = 0; k < 3; k++)
+                    Node("check", NguiButton("friend_" + (slot * 3 + k), friends, "t_" + (slot * 3 + k), layer, "MessageClick")).AddComponent<UISprite>().tag = "ask_chk" + (k + 1);
+            }
+            Node("help_txt_send", help).AddComponent<UISprite>();
+            foreach (var tag in new[] { "ask_card", "ask_lives", "help_sendtoall" })
+                NguiButton("btn_" + tag, help, tag, layer, "MessageClick");
+            Resources.Register("Popup/ngui/12_helpfriends", help);
+
             var mobile = new GameObject("Event_mobile");
             Node("mobile_reward_check", NguiButton("btn_check", mobile, "mobile_event_check", layer, "Mobile_EventClick"));
             NguiButton("btn_later", mobile, "mobile_event_later", layer, "Mobile_EventClick");

@@ -24,8 +24,10 @@ namespace Tests
             server = Up(new Server());
         }
 
+        // A server with no mails, unless a test gives some: a sign-in with mails opens the message center.
         Server Up(Server fresh)
         {
+            fresh.Mails.Clear();
             fresh.Start(address);
             return fresh;
         }
@@ -223,14 +225,37 @@ namespace Tests
             Run("wait 0.5");
             Assert.Equal("1", Last("open_tbox").fields["kid"]);
             Assert.Equal(server.Coins, GLOBAL_SM.coinCnt);
+        }
 
-            GLOBAL_SM.fbRequestString = "1002";
-            GLOBAL_SM.networkSendLifeFlag = GLOBAL_SM.networkBoosterFlag = GLOBAL_SM.networkInviteFlag = GLOBAL_SM.networkSendKeyFlag = true;
+        [Fact]
+        public void SignedIn_TheMailsAreAnsweredAndFriendsAskedThroughTheRequestDialog()
+        {
+            server.Mails.AddRange(new Server().Mails);
+            SignIn();
+            Assert.Equal("11_messagecenter", OpenPopup());
+            Assert.Equal("1", Label("mc_item_request/label_count"));
+            foreach (var row in new[] { "btn_request", "btn_normal", "btn_key", "btn_booster" })
+            {
+                Click(row);
+                Run("wait 0.5");
+            }
+            var sends = server.Requests.Where(r => r.path != "version_check" && r.path != "friends_list").ToList();
+            Assert.Equal(new[] { "send_gift", "send_gift", "key_send2", "booster_send" }, sends.Select(r => r.path));
+            // Each carries its dialog's request: a request id and the friends it went to (the mail's sender).
+            Assert.Matches("^\\{\"request\":\"\\d+\",\"to\":\"1003\"\\}$", sends[2].fields["recvURL"]);
+            Assert.Contains("\"to\":\"1001\"", sends[0].fields["recvURL"]);
+            Assert.Equal("response", sends[3].fields["sendtype"]);
+            Assert.False(sends[2].fields.ContainsKey("signed_key"));
+
+            // The last row gone, the friends' help follows: the friends picked are asked for lives.
+            Assert.Equal("12_helpfriends", OpenPopup());
+            Click("friend_0");
+            Click("friend_2");
+            Click("btn_ask_lives");
             Run("wait 0.5");
-            Assert.Equal("request", Last("send_gift").fields["sendtype"]);
-            Assert.Equal("response", Last("booster_send").fields["sendtype"]);
-            Assert.Equal("1002", Last("invite").fields["recvURL"]);
-            Assert.False(Last("key_send2").fields.ContainsKey("signed_key"));
+            Assert.Contains("\"to\":\"1001,1003\"", Last("send_gift").fields["recvURL"]);
+            Assert.Equal(5, server.Requests.Count(r => r.path != "version_check" && r.path != "friends_list"));
+            Assert.Null(OpenPopup());
         }
 
         [Fact]
