@@ -11,8 +11,8 @@ namespace Tests
     // Levels played from LobbyScene2 in the host's GameScene2.
     public class GameTests
     {
-        // Stage N (the levels before it cleared) → the Play screen's button → GameScene2.
-        static void Play(int level)
+        // Stage N (the levels before it cleared) → the Play screen (where a test may act first) → its button → GameScene2.
+        static void Play(int level, System.Action onPlayScreen = null)
         {
             GLOBAL_SM.localGameInfo = Lobby.Cleared(Enumerable.Repeat(1, level - 1).ToArray());
             GLOBAL_SM.max_level = level;
@@ -22,12 +22,22 @@ namespace Tests
             GLOBAL_SM.bShowpopup = false;
             Lobby.Load();
             Lobby.Click("Stage" + level);
+            onPlayScreen?.Invoke();
             Lobby.Click("BtnPlay");
             Lobby.Run("wait 0.5");
             Assert.True(Lobby.Shown("tk2dCamera"));
         }
 
         static string Label(string path) => Host.Find(path).GetComponent<UILabel>().text;
+
+        // The mission failed for the reason given, and the lobby's Play screen offers the level again.
+        static void AssertFailedBackOnThePlayScreen(int failCode)
+        {
+            Assert.Equal(failCode, Game.C_gameData.m_FailCode);
+            Assert.Equal((int)GAME_STATE.eSTATE.LOSESHOW, GAME_STATE.CURRENT_STATE);
+            Assert.True(Lobby.Shown("Play/BtnPlay"));
+            GAME_STATE.CURRENT_STATE = 0;
+        }
 
         static string OpenPopup() => Host.Find("Popup").transform.Cast<Transform>().LastOrDefault(t => t.name != "Loading")?.name;
 
@@ -106,10 +116,7 @@ namespace Tests
             Assert.True(Lobby.Shown("tk2dCamera"));
 
             Lobby.Run("wait 1.5");
-            Assert.Equal(GameCommon.MISSION_FAIL_BOMB, Game.C_gameData.m_FailCode);
-            Assert.Equal((int)GAME_STATE.eSTATE.LOSESHOW, GAME_STATE.CURRENT_STATE);
-            Assert.True(Lobby.Shown("Play/BtnPlay"));
-            GAME_STATE.CURRENT_STATE = 0;
+            AssertFailedBackOnThePlayScreen(GameCommon.MISSION_FAIL_BOMB);
         }
 
         [Fact]
@@ -333,30 +340,23 @@ namespace Tests
                 Lobby.Run("wait 0.5");
             });
             Assert.Contains("level_failed  level=1", printed);
-            Assert.Equal(GameCommon.MISSION_FAIL_DECK, Game.C_gameData.m_FailCode);
-            Assert.Equal((int)GAME_STATE.eSTATE.LOSESHOW, GAME_STATE.CURRENT_STATE);
-            Assert.True(Lobby.Shown("Play/BtnPlay"));
-            GAME_STATE.CURRENT_STATE = 0;
+            AssertFailedBackOnThePlayScreen(GameCommon.MISSION_FAIL_DECK);
         }
 
         [Fact]
         public void MagicItems_TakeEffectInTheNextGameOnceAndAreOfferedAgain()
         {
             GLOBAL_SM.coinCnt = 3000 + 3600 + 4800;
-            GLOBAL_SM.localGameInfo = new Dictionary<int, Dictionary<string, int>>();
-            GLOBAL_SM.max_level = GLOBAL_SM.select_level = 1;
-            GAME_STATE.CURRENT_STATE = 0;
-            Lobby.Load();
-            Lobby.Click("Stage1");
-            foreach (var (slot, popup) in new[] { ("Itemextracard", "MagicItemExtracard"), ("Itemjokercard", "MagicItemJokercard"), ("Itemmultiplier", "MagicItemMultiplier") })
+            Play(1, () =>
             {
-                Lobby.Click(slot + "/BtnBuy");
-                Lobby.Click(popup + "/BtnBuy");
-                Lobby.Run("wait 0.1");
-            }
-            Assert.Equal(0, GLOBAL_SM.coinCnt);
-            Lobby.Click("BtnPlay");
-            Lobby.Run("wait 0.5");
+                foreach (var (slot, popup) in new[] { ("Itemextracard", "MagicItemExtracard"), ("Itemjokercard", "MagicItemJokercard"), ("Itemmultiplier", "MagicItemMultiplier") })
+                {
+                    Lobby.Click(slot + "/BtnBuy");
+                    Lobby.Click(popup + "/BtnBuy");
+                    Lobby.Run("wait 0.1");
+                }
+                Assert.Equal(0, GLOBAL_SM.coinCnt);
+            });
 
             // Level 1 deals 23 cards to the deck and a 6 as the open card; the 5 in front scores 100 a move.
             Assert.Equal(CardCommon.CARD_NUMBER_JOKER.ToString(), Label("open_card"));
