@@ -1,5 +1,6 @@
 // The game server stand-in's entry point: listens at GAME_SERVER_URL (by default http://localhost:18080/, as
-// game.define.URL) until Ctrl-C; LATEST_VERSION sets the newest client version (115, the client's, by default).
+// game.define.URL) until Ctrl-C; LATEST_VERSION sets the newest client version (115, the client's, by default), and
+// EVENTS=1 runs the server's events.
 using System;
 using System.Threading;
 
@@ -13,6 +14,7 @@ namespace GameServer
             // LATEST_VERSION: a newer version than the client's makes the server offer the update.
             if (int.TryParse(Environment.GetEnvironmentVariable("LATEST_VERSION"), out var latest))
                 server.LatestVersion = latest;
+            server.Events = Environment.GetEnvironmentVariable("EVENTS") == "1";
             server.Answered = (path, answer) => Console.WriteLine("[GameServer] " + path + ": " + answer);
             server.Start(game.define.URL.BASE);
             Console.WriteLine("[GameServer] listening at " + game.define.URL.BASE + " (signed key " + server.SignedKey + ")");

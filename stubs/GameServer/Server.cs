@@ -50,12 +50,17 @@ namespace GameServer
         public int ThanksEventSeconds = 86400;
         public int ThanksCount;
         public DateTime FreeKeyAt = DateTime.Now;
+        // Halloween, Valentine's day, the jewel sale, the sync event (three plays) and St Patrick's day run for a day
+        // after a sign-in; off, the sign-in says so (Halloween "n", no time left).
+        public bool Events;
         public readonly List<Friend> Friends = new List<Friend>
         {
             new Friend { uid = "1001", name = "Ann", level = 9, stars = 24, bonus = 300 },
             new Friend { uid = "1002", name = "Ben", level = 5, stars = 12, bonus = 300 },
             new Friend { uid = "1003", name = "Cid", level = 3, stars = 6, bonus = 0 },
         };
+        // The network's friends who don't play yet, to invite.
+        public readonly List<string> Invitable = new List<string> { "2001", "2002", "2003" };
         // The mails waiting for the player, as a sign-in hands them: a life asked for, a life given, a key asked for, a
         // booster given.
         public readonly List<Dictionary<string, string>> Mails = new List<Dictionary<string, string>>
@@ -183,20 +188,27 @@ namespace GameServer
                 case "invite":
                     return Xml(("signed_key", SignedKey));
                 case "friends_list":
-                    // What a sign-in hands the client: the key, the player, and the ranking's rows (the player's too).
+                    // What a sign-in hands the client: the key, the player, the events, the ranking's rows (the player's too),
+                    // St Patrick's day, the friends to invite and the mails.
                     var rows = Friends.Select(f => (f.level, Row(f.uid, f.name, 0, 0, f.level, f.stars, f.bonus > 0)))
                         .Append((Level, Row(Uid, Name, Coins, Jewels, Level, Stars, false)))
                         .OrderByDescending(row => row.Item1).Select(row => row.Item2);
                     var player = Xml(("signed_key", SignedKey), ("uid", Uid), ("dailyspin", FreeSpins), ("days", 1), ("dailyspin_leftTime", 0),
                         ("event_thanksgiving", ThanksEventSeconds), ("event_thanksgiving_finish", ThanksEventSeconds),
                         ("event_thanksgiving_userinfo", ThanksCount), ("event_thanksgiving_normal_gacha_cnt", 0),
-                        ("event_thanksgiving_normal_special_cnt", 0));
+                        ("event_thanksgiving_normal_special_cnt", 0), ("event_halloween", Events ? "y" : "n"),
+                        ("EVENT_VALENTINEDAY", EventSeconds), ("EVENT_JEWEL_SALE", EventSeconds), ("EVENT_GAMESYNC_LEFT_TIME", EventSeconds),
+                        ("EVENT_GAMESYNC_LEFT_PLAY_COUNT", Events ? 3 : 0));
+                    var patrick = Xml(("eventTime", EventSeconds), ("now_card_count_3", 0), ("now_card_count_4", 0), ("isSkin", 0)).Replace("result>", "std_event>");
+                    var invites = Invitable.Select(uid => "<invite><uid>" + uid + "</uid></invite>");
                     var mails = Mails.Select(mail => "<mail><recvuid>" + Uid + "</recvuid>" + string.Concat(mail.Select(v => "<" + v.Key + ">" + v.Value + "</" + v.Key + ">")) + "</mail>");
-                    return player.Replace("</result>", string.Concat(rows) + string.Concat(mails) + "</result>");
+                    return player.Replace("</result>", string.Concat(rows) + patrick + string.Concat(invites) + string.Concat(mails) + "</result>");
                 default:
                     return null;
             }
         }
+
+        int EventSeconds => Events ? 86400 : 0;
 
         static Dictionary<string, string> Mail(string uid, string name, string type) => new Dictionary<string, string>
         {

@@ -151,6 +151,13 @@ namespace Player
             NguiButton("btn_share", thanksReward, "thanks_event_share", layer, "Thanks_EventClick");
             Resources.Register("Popup/ngui/Event_thanks_reward", thanksReward);
 
+            var sync = new GameObject("Event_sync_info");
+            NguiLabel("label_count", sync);
+            Resources.Register("Popup/ngui/Event_sync_info", sync);
+            var patrick = new GameObject("Event_patrick_info");
+            Node("patrick_check", NguiButton("btn_check", patrick, "patrick_event_check", layer, "PatrickDay_EventClick"));
+            Resources.Register("Popup/ngui/Event_patrick_info", patrick);
+
             var coinCard = new GameObject("27_coincard");
             NguiLabel("label_price", coinCard);
             NguiLabel("label_day", coinCard);

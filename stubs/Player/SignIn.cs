@@ -1,7 +1,8 @@
 // Stand-in for the sign-in (a sign-in service, done by the older loading scene, which is not in the tree): asked
 // by the settings popup's log in (CURRENT_STATE 9) it takes the signed key, the player and the ranking from the game
-// server's friends list (and the player's mails) and leaves them where the lobby reads a sign-in (GLOBAL_SM, c_xmlLoad); with no server the
-// player stays a guest and the lobby shows the connection lost; log out (state 10) makes the player a guest again.
+// server's friends list (and the player's mails, the friends to invite and St Patrick's day) and leaves them where
+// the lobby reads a sign-in (GLOBAL_SM, c_xmlLoad); with no server the player stays a guest and the lobby shows the
+// connection lost; log out (state 10) makes the player a guest again.
 // Either way the lobby is loaded next.
 using System.Collections.Generic;
 using System.Linq;
@@ -64,6 +65,8 @@ namespace Player
             c_xmlLoad.obj2 = rows;
             c_xmlLoad.obj3 = answer.Elements("mail").Select(mail => mail.Elements().ToDictionary(e => e.Name.LocalName, e => e.Value)).ToList();
             GLOBAL_SM.s_numOfMail = c_xmlLoad.obj3.Count;
+            c_xmlLoad.STDObj = answer.Element("std_event").Elements().ToDictionary(e => e.Name.LocalName, e => e.Value);
+            c_xmlLoad.inviteObj = answer.Elements("invite").Select(invite => invite.Elements().ToDictionary(e => e.Name.LocalName, e => e.Value)).ToList();
             c_xmlLoad.keySenderObj = Enumerable.Range(0, CONST_VALUE.MAX_LEVEL_ZONE + 1).Select(_ => new List<Dictionary<string, string>>()).ToList();
             c_xmlLoad.rankInfoObj = new Dictionary<int, List<Dictionary<string, string>>>();
             GLOBAL_SM.s_numOfRankinList = rows.Count;

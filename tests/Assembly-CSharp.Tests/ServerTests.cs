@@ -231,6 +231,8 @@ namespace Tests
         public void SignedIn_TheMailsAreAnsweredAndFriendsAskedThroughTheRequestDialog()
         {
             server.Mails.AddRange(new Server().Mails);
+            // No invite row: the booster row is the last.
+            server.Invitable.Clear();
             SignIn();
             Assert.Equal("11_messagecenter", OpenPopup());
             Assert.Equal("1", Label("mc_item_request/label_count"));
@@ -256,6 +258,48 @@ namespace Tests
             Assert.Contains("\"to\":\"1001,1003\"", Last("send_gift").fields["recvURL"]);
             Assert.Equal(5, server.Requests.Count(r => r.path != "version_check" && r.path != "friends_list"));
             Assert.Null(OpenPopup());
+        }
+
+        [Fact]
+        public void SignedIn_TheFriendsWhoDontPlayAreInvitedThroughTheRequestDialog()
+        {
+            server.Mails.Add(new Server().Mails[0]);
+            SignIn();
+            Assert.Equal("11_messagecenter", OpenPopup());
+            Assert.Equal("3", Label("mc_item_invite/label_count"));
+            Click("btn_invite");
+            Run("wait 0.5");
+            Assert.Matches("^\\{\"request\":\"\\d+\",\"to\":\"2001,2002,2003\"\\}$", Last("invite").fields["recvURL"]);
+            // An invite answers no mail.
+            Assert.Equal("1", Label("label_message"));
+        }
+
+        [Fact]
+        public void Events_ShowOnlyWhileTheServerRunsThemAndTheSyncAndStPatrickIconsOpenTheirInfo()
+        {
+            var icons = new[] { "halloween_anchor", "valentine_anchor", "valentineday_heart", "icon_sale", "sync_event", "patrick_event" };
+            server.Events = true;
+            SignIn();
+            Assert.All(icons, icon => Assert.True(Shown(icon)));
+            Click("sync_event");
+            Assert.Equal("Event_sync_info", OpenPopup());
+            Assert.Equal("3", Label("Event_sync_info/label_count"));
+            Run("back");
+            Run("wait 0.3");
+            Click("patrick_event");
+            Assert.Equal("Event_patrick_info", OpenPopup());
+            Click("btn_check");
+            Assert.False(Shown("patrick_check"));
+            Click("btn_check");
+            Assert.True(Shown("patrick_check"));
+            Run("back");
+            Run("wait 0.3");
+            Assert.Null(OpenPopup());
+
+            // Over on the server: the next sign-in turns them off.
+            server.Events = false;
+            SignIn();
+            Assert.All(icons, icon => Assert.False(Shown(icon)));
         }
 
         [Fact]
