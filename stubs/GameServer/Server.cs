@@ -199,9 +199,9 @@ namespace GameServer
                         ("event_thanksgiving_normal_special_cnt", 0), ("event_halloween", Events ? "y" : "n"),
                         ("EVENT_VALENTINEDAY", EventSeconds), ("EVENT_JEWEL_SALE", EventSeconds), ("EVENT_GAMESYNC_LEFT_TIME", EventSeconds),
                         ("EVENT_GAMESYNC_LEFT_PLAY_COUNT", Events ? 3 : 0));
-                    var patrick = Xml(("eventTime", EventSeconds), ("now_card_count_3", 0), ("now_card_count_4", 0), ("isSkin", 0)).Replace("result>", "std_event>");
-                    var invites = Invitable.Select(uid => "<invite><uid>" + uid + "</uid></invite>");
-                    var mails = Mails.Select(mail => "<mail><recvuid>" + Uid + "</recvuid>" + string.Concat(mail.Select(v => "<" + v.Key + ">" + v.Value + "</" + v.Key + ">")) + "</mail>");
+                    var patrick = Element("std_event", ("eventTime", EventSeconds), ("now_card_count_3", 0), ("now_card_count_4", 0), ("isSkin", 0));
+                    var invites = Invitable.Select(uid => Element("invite", ("uid", uid)));
+                    var mails = Mails.Select(mail => Element("mail", mail.Select(v => (v.Key, (object)v.Value)).Prepend(("recvuid", Uid)).ToArray()));
                     return player.Replace("</result>", string.Concat(rows) + patrick + string.Concat(invites) + string.Concat(mails) + "</result>");
                 default:
                     return null;
@@ -216,12 +216,12 @@ namespace GameServer
         };
 
         static string Row(string uid, string name, int coin, int jewel, int level, int star, bool collectable) =>
-            "<row>" + string.Concat(new (string, object)[]
+            Element("row", new (string, object)[]
             {
                 ("uid", uid), ("fb_fname", name), ("fb_name", name), ("fb_imgsrc", ""), ("coin", coin), ("jewel", jewel),
                 ("game_level", level), ("level_zone", 1), ("life", 5), ("max_life", 5), ("star_point", star),
                 ("waiting", collectable ? 0 : 14400), ("sendable", collectable ? 1 : 0),
-            }.Select(v => "<" + v.Item1 + ">" + v.Item2 + "</" + v.Item1 + ">")) + "</row>";
+            });
 
         // Jewels for coins, a life pack (the lives filled), an upgrade or an in-game item (three held, as a guest's buy
         // gives), at the game's prices.
@@ -274,7 +274,10 @@ namespace GameServer
         string Balance(params (string, object)[] more) =>
             Xml(new (string, object)[] { ("jewel", Jewels), ("coin", Coins), ("life", Lives), ("hammer", Items[0]), ("wand", Items[1]), ("magnet", Items[2]), ("signed_key", SignedKey) }.Concat(more).ToArray());
 
-        static string Xml(params (string name, object value)[] values) =>
-            "<result>" + string.Concat(values.Select(v => "<" + v.name + ">" + SecurityElement.Escape(v.value.ToString()) + "</" + v.name + ">")) + "</result>";
+        static string Xml(params (string name, object value)[] values) => Element("result", values);
+
+        // An element with a child element per value.
+        static string Element(string name, params (string name, object value)[] values) =>
+            "<" + name + ">" + string.Concat(values.Select(v => "<" + v.name + ">" + SecurityElement.Escape(v.value.ToString()) + "</" + v.name + ">")) + "</" + name + ">";
     }
 }

@@ -63,10 +63,10 @@ namespace Player
                 "1", me["star_point"], "0", "0", "0", me["uid"], "0", "0", "0", "0");
             c_xmlLoad.obj = answer.Elements().Where(e => !e.HasElements).ToDictionary(e => e.Name.LocalName, e => e.Value);
             c_xmlLoad.obj2 = rows;
-            c_xmlLoad.obj3 = answer.Elements("mail").Select(mail => mail.Elements().ToDictionary(e => e.Name.LocalName, e => e.Value)).ToList();
+            c_xmlLoad.obj3 = answer.Elements("mail").Select(Values).ToList();
             GLOBAL_SM.s_numOfMail = c_xmlLoad.obj3.Count;
-            c_xmlLoad.STDObj = answer.Element("std_event").Elements().ToDictionary(e => e.Name.LocalName, e => e.Value);
-            c_xmlLoad.inviteObj = answer.Elements("invite").Select(invite => invite.Elements().ToDictionary(e => e.Name.LocalName, e => e.Value)).ToList();
+            c_xmlLoad.STDObj = Values(answer.Element("std_event"));
+            c_xmlLoad.inviteObj = answer.Elements("invite").Select(Values).ToList();
             c_xmlLoad.keySenderObj = Enumerable.Range(0, CONST_VALUE.MAX_LEVEL_ZONE + 1).Select(_ => new List<Dictionary<string, string>>()).ToList();
             c_xmlLoad.rankInfoObj = new Dictionary<int, List<Dictionary<string, string>>>();
             GLOBAL_SM.s_numOfRankinList = rows.Count;
@@ -75,6 +75,9 @@ namespace Player
             GLOBAL_SM.bLogin = GLOBAL_SM.bLogin_pre = true;
             Debug.Log("[SignIn] signed in as " + me["fb_name"]);
         }
+
+        // An element's children, by name.
+        static Dictionary<string, string> Values(XElement element) => element.Elements().ToDictionary(e => e.Name.LocalName, e => e.Value);
 
         public static void Out()
         {
