@@ -27,12 +27,12 @@ public class BombCard : CardData
 		) 
 	{
 		m_type = CardCommon.OBSTACLE_BOMB_CARD;
-		m_bombCount = _bombCount;
 		
-		// bombInit runs last and replaces _bombCount, so every bomb starts at BOMB_MAX_COUNT (5).
 		init(_x, _y, _z, m_type, _value, _isMissionCard, _isEvertCard);
 		
+		// bombInit sets BOMB_MAX_COUNT (5); the level's _bombCount then replaces it.
 		bombInit();
+		m_bombCount = _bombCount;
 	}
 	
 	/// <summary>

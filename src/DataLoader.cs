@@ -31,6 +31,7 @@ public static class DataLoader
         {
             GLOBAL_SM.max_level = CONST_VALUE.MAX_STAGE;
             GLOBAL_SM.s_level = GLOBAL_SM.max_level;
+            GLOBAL_SM.select_level = GLOBAL_SM.s_level;
         }
         #endregion
     }

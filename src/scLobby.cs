@@ -1213,8 +1213,8 @@ public class scLobby : MonoBehaviour {
 					
 					// This must give the same index LoadMap used for this zone's landmark, or the
 					// motion name will not match its clips. Zone 5 gives 06 under either formula:
-					// (5 - 2) % 28 + 3 or 5 % 34 + 1.
-					int pIdx = (GLOBAL_SM.select_levelzone-2)%28 + 3;
+					// (5 - 1) % 28 + 2 or 5 % 34 + 1.
+					int pIdx = (GLOBAL_SM.select_levelzone-1)%28 + 2;
 
 					if(CONST_VALUE.MAP_UPDATE == true)
                     {
@@ -3123,11 +3123,11 @@ public class scLobby : MonoBehaviour {
 		setMap();
 		touchEndTime = DateTime.Now;
 		
-		// A touch longer than 0.35 s flings with only its last segment. A quick swipe uses its
-		// whole length.
+		// A touch longer than 0.35 s flings with only its last segment (from T_Y1, the last move,
+		// or the start point without a move). A quick swipe uses its whole length.
 		if((touchEndTime - touchStartTime).TotalSeconds > 0.35f)
 		{
-			scrollAmount = T_Y3 - T_Y2;
+			scrollAmount = T_Y3 - T_Y1;
 		}
 		else
 		{
@@ -3624,7 +3624,7 @@ public class scLobby : MonoBehaviour {
 		if(CONST_VALUE.MAP_SCROLL_Y < 0)
 		{
 			hideMapStart = GLOBAL_SM.max_levelzone;
-			hideMapEnd = -(int)(CONST_VALUE.MAP_SCROLL_Y/640);
+			hideMapEnd = GLOBAL_SM.max_levelzone - (int)(CONST_VALUE.MAP_SCROLL_Y/640);
 		}
 		else
 		{

@@ -220,6 +220,7 @@ public class scVersionCheck : MonoBehaviour
         else
         {
             c_util.N_LOG("VersionCheckWaitForRequest!: " + www.error);
+            www.Dispose();
             GLOBAL_SM.bConnect = false;
             GLOBAL_SM.bConnectInit = false;
             GLOBAL_SM.bShowpopup = false;

@@ -84,7 +84,8 @@ namespace AdImpl
         /// </summary>
         protected override void AdLoadInterstitial()
         {
-            // Initialize an InterstitialAd.
+            // Initialize an InterstitialAd; the previous one is destroyed first.
+            interstitial?.Destroy();
             interstitial = new InterstitialAd(adUnitIdInterstitial);
 
             interstitial.OnAdLoaded += (sender, args) => OnLoadInterstitial();

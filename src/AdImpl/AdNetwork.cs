@@ -118,6 +118,7 @@ namespace AdImpl
         protected void OnLoadReward(string mediation)
         {
             _isLoadedReward.Value = true;
+            _retryReward = 0;
             LogAppEvent(eAppEvent.reward_request_success, mediation);
         }
 
@@ -183,6 +184,7 @@ namespace AdImpl
         protected void OnLoadInterstitial()
         {
             _isLoadedInterstitial.Value = true;
+            _retryInterstitial = 0;
         }
         // 전면 광고 로딩 실패
         protected void OnFailedLoadInterstitial(string mediation)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UniRx;
 
@@ -54,9 +55,9 @@ public class UserDataManager : Singleton<UserDataManager>
     public void Save()
     {
         PlayerPrefs.SetInt(nameof(PurchaseNoads), PurchaseNoads.Value ? 1 : 0);
-        // Only the date is stored, so the time of day is lost; Load parses it back with the
-        // current culture, which must match the culture used when saving.
-        PlayerPrefs.SetString(nameof(AttenDateTime), AttenDateTime.Value.ToShortDateString());
+        // Only the date is stored, so the time of day is lost; it is written and parsed back in the
+        // invariant culture, whatever the device's culture is on either day.
+        PlayerPrefs.SetString(nameof(AttenDateTime), AttenDateTime.Value.ToString("d", CultureInfo.InvariantCulture));
 
         c_data.saveLocalGameData();
     }
@@ -67,6 +68,6 @@ public class UserDataManager : Singleton<UserDataManager>
         PurchaseNoads.Value = PlayerPrefs.GetInt(nameof(PurchaseNoads), 0) != 0;
         var str = PlayerPrefs.GetString(nameof(AttenDateTime), string.Empty);
         // An empty or missing key means never attended, mapped to DateTime.MinValue.
-        AttenDateTime.Value = string.IsNullOrEmpty(str) ? DateTime.MinValue : DateTime.Parse(str);
+        AttenDateTime.Value = string.IsNullOrEmpty(str) ? DateTime.MinValue : DateTime.Parse(str, CultureInfo.InvariantCulture);
     }
 }

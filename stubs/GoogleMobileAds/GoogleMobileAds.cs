@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads Unity plugin (GoogleMobileAds.Api, the API with RewardBasedVideoAd), an ad
 // service here: a load reports loaded on the next frame; showing a loaded ad opens it, rewards it (reward ads) and
-// closes it on the next frame, raising the events the game listens to.
+// closes it on the next frame, raising the events the game listens to. Only a test's own call (FailLoads) makes loads
+// fail.
 using System;
 using UniRx;
 
@@ -40,19 +41,28 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    // What both kinds of ad share: loaded on the next frame after a load; shown (its events raised) on the next frame.
+    // What both kinds of ad share: loaded (or, while FailLoads counts down, failed) on the next frame after a load;
+    // shown (its events raised) on the next frame.
     public abstract class StandInAd
     {
+        public static int FailLoads;
+
         bool loaded;
 
         public string MediationAdapterClassName() => "AdMobAdapter";
 
         public bool IsLoaded() => loaded;
 
-        protected void Load(Action raiseLoaded)
+        protected void Load(Action raiseLoaded, Action<AdFailedToLoadEventArgs> raiseFailed)
         {
             Observable.NextFrame().Subscribe(_ =>
             {
+                if (FailLoads > 0)
+                {
+                    FailLoads--;
+                    raiseFailed(new AdFailedToLoadEventArgs { Message = "No fill" });
+                    return;
+                }
                 loaded = true;
                 raiseLoaded();
             });
@@ -85,7 +95,17 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public void LoadAd(AdRequest request) => Load(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
+        public void LoadAd(AdRequest request) =>
+            Load(() => OnAdLoaded?.Invoke(this, EventArgs.Empty), args => OnAdFailedToLoad?.Invoke(this, args));
+
+        // A destroyed ad raises no more events.
+        public void Destroy()
+        {
+            OnAdLoaded = null;
+            OnAdFailedToLoad = null;
+            OnAdOpening = null;
+            OnAdClosed = null;
+        }
 
         public void Show() => Present("interstitial shown " + adUnitId, () =>
         {
@@ -109,7 +129,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request, string adUnitId)
         {
             this.adUnitId = adUnitId;
-            Load(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
+            Load(() => OnAdLoaded?.Invoke(this, EventArgs.Empty), args => OnAdFailedToLoad?.Invoke(this, args));
         }
 
         public void Show() => Present("reward ad shown " + adUnitId, () =>

@@ -62,7 +62,8 @@ namespace Player
                     DoozyUI.UIManager.BackButtonEvent();
                     break;
                 case "drag":
-                    Drag(float.Parse(arg, CultureInfo.InvariantCulture));
+                    Drag(float.Parse(arg, CultureInfo.InvariantCulture),
+                         words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 0.2f);
                     return "";
                 case "wait":
                     EngineLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture));
@@ -77,15 +78,17 @@ namespace Player
             return "";
         }
 
-        // One touch from the middle of the screen, moved DY pixels up (down when negative) over six frames and lifted
-        // while still moving; each frame takes its real time, as the lobby times the finger by the clock.
-        static void Drag(float dy)
+        // One touch from the middle of the screen, moved DY pixels up (down when negative) over SECONDS (six frames by
+        // default) and lifted while still moving, or held still when DY is 0; each frame takes its real time, as the
+        // lobby times the finger by the clock.
+        static void Drag(float dy, float seconds)
         {
             var start = new Vector2(100, 480);
-            for (int i = 0; i <= 6; i++)
+            var frames = Math.Max(6, (int)Math.Round(seconds / EngineLoop.FrameTime));
+            for (int i = 0; i <= frames; i++)
             {
-                var phase = i == 0 ? TouchPhase.Began : i == 6 ? TouchPhase.Ended : TouchPhase.Moved;
-                Input.touches.Add(new Touch { phase = phase, position = new Vector2(start.x, start.y + dy * i / 6) });
+                var phase = i == 0 ? TouchPhase.Began : i == frames ? TouchPhase.Ended : dy == 0 ? TouchPhase.Stationary : TouchPhase.Moved;
+                Input.touches.Add(new Touch { phase = phase, position = new Vector2(start.x, start.y + dy * i / frames) });
                 EngineLoop.Frame();
                 System.Threading.Thread.Sleep(TimeSpan.FromSeconds(EngineLoop.FrameTime));
             }

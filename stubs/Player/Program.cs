@@ -9,7 +9,7 @@ namespace Player
         public static void Main(string[] args)
         {
             Host.Start();
-            Console.WriteLine("Commands: show, click NAME, send NAME METHOD, back, drag DY, wait SECONDS, scene NAME, quit");
+            Console.WriteLine("Commands: show, click NAME, send NAME METHOD, back, drag DY [SECONDS], wait SECONDS, scene NAME, quit");
             string line;
             while ((line = Console.ReadLine()) != null)
             {

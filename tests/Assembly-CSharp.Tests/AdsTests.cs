@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Advertisement.Msg;
 using game.define;
+using GoogleMobileAds.Api;
 using Player;
 using UniRx;
 using UnityEngine.Purchasing;
@@ -139,6 +140,36 @@ namespace Tests
             Assert.DoesNotContain("interstitial shown", Condition());
             Assert.Contains("interstitial shown", Condition());
             Assert.False(AudioController.IsMusicPaused);
+        }
+
+        [Fact]
+        public void AdLoads_AFailedReloadIsRetriedEveryTimeNotOnlyUntilTheRetryLimit()
+        {
+            var ads = Singleton<AdNetworkManager>.Instance;
+            Load();
+            WaitForRewardAd();
+            Run("wait 11");
+            try
+            {
+                // Each round: the ad is shown, its reload fails once and the retry loads it; the retries count
+                // from the last successful load.
+                for (int round = 0; round < 3; round++)
+                {
+                    StandInAd.FailLoads = 1;
+                    Assert.True(ads.ShowRewardAd(() => { }));
+                    Run("wait 25");
+                    Assert.True(ads.IsLoadedReward.Value);
+
+                    StandInAd.FailLoads = 1;
+                    Assert.True(ads.ShowInterstitialAD());
+                    Run("wait 25");
+                    Assert.True(ads.IsLoadedInterstitial.Value);
+                }
+            }
+            finally
+            {
+                StandInAd.FailLoads = 0;
+            }
         }
 
         [Fact]

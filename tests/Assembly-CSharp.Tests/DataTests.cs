@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using game.define;
 using UnityEngine;
@@ -39,6 +41,7 @@ namespace Tests
 
             Assert.Equal(CONST_VALUE.MAX_STAGE, GLOBAL_SM.max_level);
             Assert.Equal(CONST_VALUE.MAX_STAGE, GLOBAL_SM.s_level);
+            Assert.Equal(CONST_VALUE.MAX_STAGE, GLOBAL_SM.select_level);
             Assert.Equal(CONST_VALUE.MAX_STAGE + 5, GLOBAL_SM.max_level_web);
         }
 
@@ -50,16 +53,32 @@ namespace Tests
             GLOBAL_SM.coinCnt = 3300;
             GLOBAL_SM.JewelCnt = 57;
             SHOP.SHOP_PURCHASED[(int)eShopItem.FLIP] = true;
-            Singleton<UserDataManager>.Instance.Save();
+            // The attendance date is saved on a German device and loaded after a switch to American English.
+            var user = Singleton<UserDataManager>.Instance;
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            user.AttenDateTime.Value = new DateTime(2026, 3, 1);
+            user.Save();
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
 
             GLOBAL_SM.localGameInfo = null;
             GLOBAL_SM.max_level = 0;
             GLOBAL_SM.coinCnt = 0;
             GLOBAL_SM.JewelCnt = 0;
             SHOP.SHOP_PURCHASED[(int)eShopItem.FLIP] = false;
+            user.AttenDateTime.Value = DateTime.MinValue;
             EngineLoop.ReloadPlayerPrefs();
+            try
+            {
+                typeof(UserDataManager).GetMethod("RuntimeInit", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             c_data.loadLocalGameData();
 
+            Assert.Equal(new DateTime(2026, 3, 1), user.AttenDateTime.Value);
             Assert.Equal(3, Singleton<LocalGameMng>.Instance.GetStarCount(0));
             Assert.Equal(2, GLOBAL_SM.max_level);
             Assert.Equal(3300, GLOBAL_SM.coinCnt);

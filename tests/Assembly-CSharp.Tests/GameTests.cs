@@ -99,6 +99,20 @@ namespace Tests
         [Fact]
         public void Bomb_CountsFiveTurnsThenExplodesAndFailsTheMissionBackToThePlayScreen()
         {
+            // A bomb starts at the count its level gives.
+            var row = c_xmlLoad.gameInfoObj[2];
+            var cards = row["cards"];
+            row["cards"] = cards.Replace(",8,5,", ",8,3,");
+            try
+            {
+                Play(3);
+                Assert.Equal(3, Game.m_cards.OfType<BombCard>().Single().m_bombCount);
+            }
+            finally
+            {
+                row["cards"] = cards;
+            }
+
             Play(3);
             var bomb = Game.m_cards.OfType<BombCard>().Single();
             for (int turn = 1; turn <= 4; turn++)

@@ -135,6 +135,11 @@ namespace Tests
             Run("wait 1.5");
             Assert.Equal(0, map.position.y, 3);
 
+            // A finger held still for half a second and lifted leaves the map where it is.
+            Run("drag 0 0.5");
+            Run("wait 0.5");
+            Assert.Equal(0, map.position.y, 3);
+
             Run("drag -1000");
             Assert.Equal("10_tobecontinued", OpenPopup());
             Assert.Equal(-640 * CONST_VALUE.NGUI_SCALE, map.position.y, 3);
@@ -239,7 +244,12 @@ namespace Tests
         [Fact]
         public void RatingTutorialAndIntro_OpenTheStorePageTurnPagesAndSkip()
         {
+            // The lobby's start (a new player, below the first gate) reads the rating already given.
+            GLOBAL_SM.bSetRating = true;
+            c_data.saveRating();
+            GLOBAL_SM.bSetRating = false;
             Load(new[] { 3 });
+            Assert.True(GLOBAL_SM.bSetRating);
             GLOBAL_SM.bSetRating = false;
             c_data.saveRating();
             GLOBAL_SM.popupSequence.Add(GAME_STATE.POPUP_RATING);

@@ -171,6 +171,7 @@ namespace Tests
             Run("wait 0.3");
             Assert.Equal("Event_thanks_reward", OpenPopup());
             Assert.Equal(3500, GLOBAL_SM.coinCnt);
+            Assert.Equal(server.Jewels, GLOBAL_SM.JewelCnt);
             Assert.Equal("1", Label("thanksgiving_anchor/btn/label_count"));
             Run("back");
             Run("wait 0.3");
