@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Reflection;
 using game.define;
 using UnityEngine;
 using Xunit;
@@ -10,9 +9,6 @@ namespace Tests
 {
     public class DataTests
     {
-        static void RunDataLoader() =>
-            typeof(DataLoader).GetMethod("RuntimeInit", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-
         [Fact]
         public void DataLoader_LoadsTheLevelsAndStartsAtTheTopLevel()
         {
@@ -20,7 +16,7 @@ namespace Tests
             GLOBAL_SM.max_level = 2;
             c_data.saveLocalGameData();
 
-            RunDataLoader();
+            Lobby.RunRuntimeInit(typeof(DataLoader));
 
             Assert.Equal(CONST_VALUE.MAX_STAGE, c_xmlLoad.GetGameInfoCount());
             Assert.Equal("1", c_xmlLoad.gameInfoObj[0]["mission_card_count"]);
@@ -37,7 +33,7 @@ namespace Tests
             GLOBAL_SM.max_level = CONST_VALUE.MAX_STAGE + 5;
             c_data.saveLocalGameData();
 
-            RunDataLoader();
+            Lobby.RunRuntimeInit(typeof(DataLoader));
 
             Assert.Equal(CONST_VALUE.MAX_STAGE, GLOBAL_SM.max_level);
             Assert.Equal(CONST_VALUE.MAX_STAGE, GLOBAL_SM.s_level);
@@ -70,7 +66,7 @@ namespace Tests
             EngineLoop.ReloadPlayerPrefs();
             try
             {
-                typeof(UserDataManager).GetMethod("RuntimeInit", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+                Lobby.RunRuntimeInit(typeof(UserDataManager));
             }
             finally
             {

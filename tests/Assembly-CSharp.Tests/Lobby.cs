@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Player;
 using UnityEngine;
 using UnityEngine.UI;
@@ -75,6 +76,10 @@ namespace Tests
             listener.Stop();
             return "http://localhost:" + port + "/";
         }
+
+        // Runs a class's start-up hook (its [RuntimeInitializeOnLoadMethod] RuntimeInit) again, as a new start would.
+        public static void RunRuntimeInit(Type type) =>
+            type.GetMethod("RuntimeInit", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
 
         public static int ActiveChildren(string path) =>
             Host.Find(path).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);

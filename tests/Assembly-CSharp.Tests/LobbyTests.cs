@@ -192,7 +192,7 @@ namespace Tests
                 Assert.Null(Host.Find("BtnMoreGame"));
                 Assert.False(Shown("BtnShare"));
 
-                typeof(StandloneScreen).GetMethod("RuntimeInit", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+                RunRuntimeInit(typeof(StandloneScreen));
                 Assert.Equal(1280, Screen.width);
                 Assert.Equal(800, Screen.height);
             }
