@@ -52,7 +52,7 @@ public class IapManager : Singleton<IapManager>
             }
         }
         
-        void VerifyPeceiptOfficial(PurchaseEventArgs args, Product product, VerifyPeceiptResultOfficial result)
+        void VerifyReceiptOfficial(PurchaseEventArgs args, Product product, VerifyReceiptResultOfficial result)
         {
             var receipt = product.receipt;
             var currency = product.metadata.isoCurrencyCode;
@@ -86,7 +86,7 @@ public class IapManager : Singleton<IapManager>
                 { value.facebook, FacebookStore.Name },
             }
         });
-        info.VerifyPeceipt = VerifyPeceiptOfficial;
+        info.VerifyReceipt = VerifyReceiptOfficial;
         Singleton<DorreTo>.Instance.SetInfo(info);
     }
 

@@ -7,7 +7,7 @@ namespace MelneVik.Iap
 {
 	/// <summary>
 	/// 인앱 결제: Unity IAP 위에서 SetInfo 로 받은 상품을 초기화하고, 논리 id 로 구매한다.
-	/// A purchase goes through the info's VerifyPeceipt; a valid receipt calls Success(id) and completes the
+	/// A purchase goes through the info's VerifyReceipt; a valid receipt calls Success(id) and completes the
 	/// purchase. The onFinish of Purchase gets true or false either way.
 	/// </summary>
 	public class DorreTo : IStoreListener
@@ -89,7 +89,7 @@ namespace MelneVik.Iap
 		public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
 		{
 			var product = e.purchasedProduct;
-			info.VerifyPeceipt(e, product, (verified, result) =>
+			info.VerifyReceipt(e, product, (verified, result) =>
 			{
 				if (result)
 				{

@@ -8,7 +8,7 @@ namespace MelneVik.Iap
 		public System.Collections.Generic.IEnumerable<Product> Products;
 
 		// 인앱 검증 할당
-		public VerifyPeceiptOfficial VerifyPeceipt;
+		public VerifyReceiptOfficial VerifyReceipt;
 
 		// 인앱 완료 할당
 		public IapSuccess Success;

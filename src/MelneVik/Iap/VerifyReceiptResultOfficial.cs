@@ -1,0 +1,6 @@
+using UnityEngine.Purchasing;
+
+namespace MelneVik.Iap
+{
+	public delegate void VerifyReceiptResultOfficial(Product product, bool result);
+}
