@@ -8,20 +8,6 @@ using UnityEngine.Scripting;
 using Random = System.Random;
 using FastAES;
 using ExtensionMethods;
-using extOSA;
-using extOSA.CORE;
-using extOSA.DEBUGGING;
-using extOSA.EXAMPLES.SimpleContacts;
-using extOSA.EXAMPLES.Common;
-using extOSA.EXAMPLES.FancyGrid;
-using extOSA.EXAMPLES.FB;
-using extOSA.EXAMPLES.HorizontalSnapped;
-using extOSA.EXAMPLES.MultiSelect;
-using extOSA.EXAMPLES.Variable_Size;
-using extOSA.GUI;
-using extOSA.MECANIM;
-using extOSA.OPTIMIZATION;
-using extOSA.SCROLLBAR;
 
 public partial class scPopup : MonoBehaviour {
 	//================================================================   Shop   ===================================
