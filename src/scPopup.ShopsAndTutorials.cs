@@ -247,7 +247,7 @@ public partial class scPopup : UnityEngine.MonoBehaviour
         c_util.N_LOG("DrawTutorialHelp");
         // When max_level is 6 and the state is not 1, this hands off to the highlight page. It
         // does this before the bShowpopup check, so that check does not block it.
-        if (game.define.GLOBAL_SM.max_level == 6 && game.define.GAME_STATE.CURRENT_STATE != 1)
+        if (game.define.GLOBAL_SM.max_level == 6 && game.define.GAME_STATE.CURRENT_STATE != game.define.GAME_STATE.INGAME)
         {
             this.DrawTutorialHelpHighlight();
             return;
@@ -314,22 +314,22 @@ public partial class scPopup : UnityEngine.MonoBehaviour
         this.Tutorial_Arrow_R = UnityEngine.GameObject.Find("help_arrow/arrow_r");
         this.Tutorial_Count = UnityEngine.GameObject.Find("help_arrow/label_page");
         this.Tutorial_Arrow.SetActive(false);
-        int num = game.define.GLOBAL_SM.tuto_level[game.define.GLOBAL_SM.select_level];
+        int page = game.define.GLOBAL_SM.tuto_level[game.define.GLOBAL_SM.select_level];
         // Value 0 starts the five-page sequence (indices 0 to 4) with arrows and a page counter,
         // beginning with the left arrow hidden. Any other value shows that single page with no
         // navigation.
-        if (num == 0)
+        if (page == 0)
         {
             this.Tutorial_Arrow.SetActive(true);
             this.Tutorial_Arrow_L.SetActive(false);
             this.nTutorial_TotalCount = 5;
             this.Tutorial_Count.SetActive(true);
         }
-        this.Tutorial_help[num].SetActive(true);
+        this.Tutorial_help[page].SetActive(true);
         // Records that this level's tutorial has been shown.
         game.define.GLOBAL_SM.bShow_Tutorial[game.define.GLOBAL_SM.select_level] = true;
         // Outside state 1, a lobby hint object is tracked. Its step counter is reset to 0.
-        if (game.define.GAME_STATE.CURRENT_STATE != 1)
+        if (game.define.GAME_STATE.CURRENT_STATE != game.define.GAME_STATE.INGAME)
         {
             this.lobby_tutoable = null;
             this.lobby_tutoable = UnityEngine.GameObject.Find("able");
@@ -383,8 +383,8 @@ public partial class scPopup : UnityEngine.MonoBehaviour
     /// </summary>
     public void TutorialHelpClick(UnityEngine.GameObject _obj)
     {
-        string a = _obj.tag;
-        if (a.ToString().Equals("tuto_arrow_l"))
+        string m_tag = _obj.tag;
+        if (m_tag.ToString().Equals("tuto_arrow_l"))
         {
             if (this.Tutorial_help[4].activeSelf)
             {
@@ -409,21 +409,13 @@ public partial class scPopup : UnityEngine.MonoBehaviour
                     this.ingame_tutoable5[0] = UnityEngine.GameObject.Find("help_04/01");
                     this.ingame_tutoable5[1] = UnityEngine.GameObject.Find("help_04/02");
                     this.ingame_tutoable5[2] = UnityEngine.GameObject.Find("help_04/03");
-                    UnityEngine.GameObject gameObject = this.ingame_tutoable5[1];
-                    if (gameObject == null)
+                    if (this.ingame_tutoable5[1] != null)
                     {
+                        this.ingame_tutoable5[1].SetActive(false);
                     }
-                    else
+                    if (this.ingame_tutoable5[2] != null)
                     {
-                        gameObject.SetActive(false);
-                    }
-                    UnityEngine.GameObject gameObject2 = this.ingame_tutoable5[2];
-                    if (gameObject2 == null)
-                    {
-                    }
-                    else
-                    {
-                        gameObject2.SetActive(false);
+                        this.ingame_tutoable5[2].SetActive(false);
                     }
                 }
                 this.tuto_cnt = 0;
@@ -432,21 +424,13 @@ public partial class scPopup : UnityEngine.MonoBehaviour
             }
             if (this.Tutorial_help[3].activeSelf)
             {
-                UnityEngine.GameObject gameObject3 = this.Tutorial_help[3];
-                if (gameObject3 == null)
+                if (this.Tutorial_help[3] != null)
                 {
+                    this.Tutorial_help[3].SetActive(false);
                 }
-                else
+                if (this.Tutorial_help[2] != null)
                 {
-                    gameObject3.SetActive(false);
-                }
-                UnityEngine.GameObject gameObject4 = this.Tutorial_help[2];
-                if (gameObject4 == null)
-                {
-                }
-                else
-                {
-                    gameObject4.SetActive(true);
+                    this.Tutorial_help[2].SetActive(true);
                 }
                 this.Tutorial_Count.SetActive(true);
                 this.nTutorial_Count = 3;
@@ -462,13 +446,9 @@ public partial class scPopup : UnityEngine.MonoBehaviour
                     this.ingame_tutoable4 = new UnityEngine.GameObject[2];
                     this.ingame_tutoable4[0] = UnityEngine.GameObject.Find("help_03/01");
                     this.ingame_tutoable4[1] = UnityEngine.GameObject.Find("help_03/02");
-                    UnityEngine.GameObject gameObject5 = this.ingame_tutoable4[1];
-                    if (gameObject5 == null)
+                    if (this.ingame_tutoable4[1] != null)
                     {
-                    }
-                    else
-                    {
-                        gameObject5.SetActive(false);
+                        this.ingame_tutoable4[1].SetActive(false);
                     }
                 }
                 this.tuto_idx = 0;
@@ -477,21 +457,13 @@ public partial class scPopup : UnityEngine.MonoBehaviour
             }
             if (this.Tutorial_help[2].activeSelf)
             {
-                UnityEngine.GameObject gameObject6 = this.Tutorial_help[2];
-                if (gameObject6 == null)
+                if (this.Tutorial_help[2] != null)
                 {
+                    this.Tutorial_help[2].SetActive(false);
                 }
-                else
+                if (this.Tutorial_help[1] != null)
                 {
-                    gameObject6.SetActive(false);
-                }
-                UnityEngine.GameObject gameObject7 = this.Tutorial_help[1];
-                if (gameObject7 == null)
-                {
-                }
-                else
-                {
-                    gameObject7.SetActive(true);
+                    this.Tutorial_help[1].SetActive(true);
                 }
                 this.Tutorial_Count.SetActive(true);
                 this.nTutorial_Count = 2;
@@ -500,21 +472,13 @@ public partial class scPopup : UnityEngine.MonoBehaviour
             }
             if (this.Tutorial_help[1].activeSelf)
             {
-                UnityEngine.GameObject gameObject8 = this.Tutorial_help[1];
-                if (gameObject8 == null)
+                if (this.Tutorial_help[1] != null)
                 {
+                    this.Tutorial_help[1].SetActive(false);
                 }
-                else
+                if (this.Tutorial_help[0] != null)
                 {
-                    gameObject8.SetActive(false);
-                }
-                UnityEngine.GameObject gameObject9 = this.Tutorial_help[0];
-                if (gameObject9 == null)
-                {
-                }
-                else
-                {
-                    gameObject9.SetActive(true);
+                    this.Tutorial_help[0].SetActive(true);
                 }
                 this.Tutorial_Count.SetActive(true);
                 this.nTutorial_Count = 1;
@@ -527,20 +491,20 @@ public partial class scPopup : UnityEngine.MonoBehaviour
             // active page index is used.
             if (game.define.GLOBAL_SM.bTutorial_Help)
             {
-                int num = 0;
+                int page = 0;
                 for (int i = 0; i < game.define.GLOBAL_SM.nTutorial_Total_Count; i++)
                 {
                     if (this.Tutorial_help[i].activeSelf)
                     {
-                        num = i;
+                        page = i;
                     }
                 }
-                this.Tutorial_help[num].SetActive(false);
+                this.Tutorial_help[page].SetActive(false);
                 // From page 8 or 6 the sequence jumps back two pages. From any other index, the
                 // current page is hidden and no page is shown in its place.
-                if (num == 8 || num == 6)
+                if (page == 8 || page == 6)
                 {
-                    this.Tutorial_help[num - 2].SetActive(true);
+                    this.Tutorial_help[page - 2].SetActive(true);
                 }
                 this.Tutorial_Arrow_R.SetActive(true);
                 this.Tutorial_Count.SetActive(true);
@@ -555,26 +519,18 @@ public partial class scPopup : UnityEngine.MonoBehaviour
                 return;
             }
         }
-        else if (a.ToString().Equals("tuto_arrow_r"))
+        else if (m_tag.ToString().Equals("tuto_arrow_r"))
         {
             // Moving right from page index 0 re-enables the left arrow, which page 0 hides.
             if (this.Tutorial_help[0].activeSelf)
             {
-                UnityEngine.GameObject gameObject10 = this.Tutorial_help[0];
-                if (gameObject10 == null)
+                if (this.Tutorial_help[0] != null)
                 {
+                    this.Tutorial_help[0].SetActive(false);
                 }
-                else
+                if (this.Tutorial_help[1] != null)
                 {
-                    gameObject10.SetActive(false);
-                }
-                UnityEngine.GameObject gameObject11 = this.Tutorial_help[1];
-                if (gameObject11 == null)
-                {
-                }
-                else
-                {
-                    gameObject11.SetActive(true);
+                    this.Tutorial_help[1].SetActive(true);
                 }
                 this.Tutorial_Arrow_L.SetActive(true);
                 this.Tutorial_Count.SetActive(true);
@@ -584,21 +540,13 @@ public partial class scPopup : UnityEngine.MonoBehaviour
             }
             if (this.Tutorial_help[1].activeSelf)
             {
-                UnityEngine.GameObject gameObject12 = this.Tutorial_help[1];
-                if (gameObject12 == null)
+                if (this.Tutorial_help[1] != null)
                 {
+                    this.Tutorial_help[1].SetActive(false);
                 }
-                else
+                if (this.Tutorial_help[2] != null)
                 {
-                    gameObject12.SetActive(false);
-                }
-                UnityEngine.GameObject gameObject13 = this.Tutorial_help[2];
-                if (gameObject13 == null)
-                {
-                }
-                else
-                {
-                    gameObject13.SetActive(true);
+                    this.Tutorial_help[2].SetActive(true);
                 }
                 this.Tutorial_Count.SetActive(true);
                 this.nTutorial_Count = 3;
@@ -612,13 +560,9 @@ public partial class scPopup : UnityEngine.MonoBehaviour
                     this.ingame_tutoable4 = new UnityEngine.GameObject[2];
                     this.ingame_tutoable4[0] = UnityEngine.GameObject.Find("help_03/01");
                     this.ingame_tutoable4[1] = UnityEngine.GameObject.Find("help_03/02");
-                    UnityEngine.GameObject gameObject14 = this.ingame_tutoable4[1];
-                    if (gameObject14 == null)
+                    if (this.ingame_tutoable4[1] != null)
                     {
-                    }
-                    else
-                    {
-                        gameObject14.SetActive(false);
+                        this.ingame_tutoable4[1].SetActive(false);
                     }
                 }
                 this.tuto_idx = 0;
@@ -627,21 +571,13 @@ public partial class scPopup : UnityEngine.MonoBehaviour
             }
             if (this.Tutorial_help[2].activeSelf)
             {
-                UnityEngine.GameObject gameObject15 = this.Tutorial_help[2];
-                if (gameObject15 == null)
+                if (this.Tutorial_help[2] != null)
                 {
+                    this.Tutorial_help[2].SetActive(false);
                 }
-                else
+                if (this.Tutorial_help[3] != null)
                 {
-                    gameObject15.SetActive(false);
-                }
-                UnityEngine.GameObject gameObject16 = this.Tutorial_help[3];
-                if (gameObject16 == null)
-                {
-                }
-                else
-                {
-                    gameObject16.SetActive(true);
+                    this.Tutorial_help[3].SetActive(true);
                 }
                 this.Tutorial_Count.SetActive(true);
                 this.nTutorial_Count = 4;
@@ -656,21 +592,13 @@ public partial class scPopup : UnityEngine.MonoBehaviour
                     this.ingame_tutoable5[0] = UnityEngine.GameObject.Find("help_04/01");
                     this.ingame_tutoable5[1] = UnityEngine.GameObject.Find("help_04/02");
                     this.ingame_tutoable5[2] = UnityEngine.GameObject.Find("help_04/03");
-                    UnityEngine.GameObject gameObject17 = this.ingame_tutoable5[1];
-                    if (gameObject17 == null)
+                    if (this.ingame_tutoable5[1] != null)
                     {
+                        this.ingame_tutoable5[1].SetActive(false);
                     }
-                    else
+                    if (this.ingame_tutoable5[2] != null)
                     {
-                        gameObject17.SetActive(false);
-                    }
-                    UnityEngine.GameObject gameObject18 = this.ingame_tutoable5[2];
-                    if (gameObject18 == null)
-                    {
-                    }
-                    else
-                    {
-                        gameObject18.SetActive(false);
+                        this.ingame_tutoable5[2].SetActive(false);
                     }
                 }
                 this.tuto_cnt = 0;
@@ -679,21 +607,13 @@ public partial class scPopup : UnityEngine.MonoBehaviour
             }
             if (this.Tutorial_help[3].activeSelf)
             {
-                UnityEngine.GameObject gameObject19 = this.Tutorial_help[3];
-                if (gameObject19 == null)
+                if (this.Tutorial_help[3] != null)
                 {
+                    this.Tutorial_help[3].SetActive(false);
                 }
-                else
+                if (this.Tutorial_help[4] != null)
                 {
-                    gameObject19.SetActive(false);
-                }
-                UnityEngine.GameObject gameObject20 = this.Tutorial_help[4];
-                if (gameObject20 == null)
-                {
-                }
-                else
-                {
-                    gameObject20.SetActive(true);
+                    this.Tutorial_help[4].SetActive(true);
                 }
                 this.Tutorial_Count.SetActive(true);
                 this.nTutorial_Count = 5;
@@ -711,24 +631,24 @@ public partial class scPopup : UnityEngine.MonoBehaviour
             }
             else if (game.define.GLOBAL_SM.bTutorial_Help)
             {
-                int num2 = 0;
+                int page = 0;
                 for (int j = 0; j < game.define.GLOBAL_SM.nTutorial_Total_Count; j++)
                 {
                     if (this.Tutorial_help[j].activeSelf)
                     {
-                        num2 = j;
+                        page = j;
                     }
                 }
-                this.Tutorial_help[num2].SetActive(false);
+                this.Tutorial_help[page].SetActive(false);
                 // In in-game help, pages advance by two after index 4: from 4 to 6, then from 6 to
                 // 8.
-                if (num2 == 4 || num2 == 6)
+                if (page == 4 || page == 6)
                 {
-                    this.Tutorial_help[num2 + 2].SetActive(true);
+                    this.Tutorial_help[page + 2].SetActive(true);
                 }
                 // Leaving page 6 lands on page 8, the last in-game page, so the right arrow is
                 // hidden.
-                if (num2 == 6)
+                if (page == 6)
                 {
                     this.Tutorial_Arrow_R.SetActive(false);
                 }
@@ -748,7 +668,7 @@ public partial class scPopup : UnityEngine.MonoBehaviour
                 return;
             }
         }
-        else if (a.ToString().Equals("tuto_help"))
+        else if (m_tag.ToString().Equals("tuto_help"))
         {
             // The help request is ignored while any popup, item effect, pause, slide, finish or
             // clear delay is in progress. Otherwise it is queued through popupSequence and not
@@ -916,7 +836,7 @@ public partial class scPopup : UnityEngine.MonoBehaviour
         this.CallPopup(game.define.GAME_STATE.POPUP_SETTINGPOPUP, "Settingpopup");
         // States 1, 7 and 6 keep the in-game layout and remove the out-game one. All other states
         // keep the out-game layout, which has login, fan page and notification controls.
-        if (game.define.GAME_STATE.CURRENT_STATE == 1 || game.define.GAME_STATE.CURRENT_STATE == 7 || game.define.GAME_STATE.CURRENT_STATE == 6)
+        if (game.define.GAME_STATE.CURRENT_STATE == game.define.GAME_STATE.INGAME || game.define.GAME_STATE.CURRENT_STATE == game.define.GAME_STATE.MESSAGECHANCEBOMB || game.define.GAME_STATE.CURRENT_STATE == game.define.GAME_STATE.MESSAGECONTINUE)
         {
             UnityEngine.GameObject.Find("setting_outgame").SetActive(false);
         }
@@ -975,7 +895,7 @@ public partial class scPopup : UnityEngine.MonoBehaviour
         }
         // The notification pair is shown only in the out-game layout, so the in-game states return
         // before touching it.
-        if (game.define.GAME_STATE.CURRENT_STATE == 1 || game.define.GAME_STATE.CURRENT_STATE == 7 || game.define.GAME_STATE.CURRENT_STATE == 6)
+        if (game.define.GAME_STATE.CURRENT_STATE == game.define.GAME_STATE.INGAME || game.define.GAME_STATE.CURRENT_STATE == game.define.GAME_STATE.MESSAGECHANCEBOMB || game.define.GAME_STATE.CURRENT_STATE == game.define.GAME_STATE.MESSAGECONTINUE)
         {
             return;
         }
