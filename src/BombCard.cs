@@ -138,7 +138,7 @@ public class BombCard : CardData
 					
 					// The state is set before WaitMissionFail, which fails the mission with the
 					// bomb reason after 2 seconds.
-					GAME_STATE.CURRENT_STATE = 7;
+					GAME_STATE.CURRENT_STATE = (int)GAME_STATE.eSTATE.LOSESHOW;
 					gameObj_.GetComponentInChildren<Game>().WaitMissionFail(2f, GameCommon.MISSION_FAIL_BOMB);
 					Debug.Log(" Game.C_gameData.m_cardDeck.Count000 "+Game.C_gameData.m_cardDeck.Count);
 				}

@@ -283,7 +283,7 @@ public class scLobby : MonoBehaviour {
 				}
 			}
 		}
-		else if(GAME_STATE.CURRENT_STATE == 2) {
+		else if(GAME_STATE.CURRENT_STATE == (int)GAME_STATE.eSTATE.WIN) {
 			setTopUI();
 			
 			// Exactly one result popup is chosen, in this priority: Halloween, Thanksgiving card,
@@ -408,8 +408,8 @@ public class scLobby : MonoBehaviour {
 				}
 			}
 		}
-		else if((GAME_STATE.CURRENT_STATE >= 4 && GAME_STATE.CURRENT_STATE <= 7)
-				|| GAME_STATE.CURRENT_STATE == 3) {
+		else if((GAME_STATE.CURRENT_STATE >= (int)GAME_STATE.eSTATE.PAUSE && GAME_STATE.CURRENT_STATE <= (int)GAME_STATE.eSTATE.LOSESHOW)
+				|| GAME_STATE.CURRENT_STATE == (int)GAME_STATE.eSTATE.STOPBTN) {
 						
 			setTopUI();
 			

@@ -42,7 +42,7 @@ public partial class scPopup : MonoBehaviour
 				bgBtn[1].SetActive(false);
 				// State 1 is treated as in-game here; every other state stops or plays the lobby
 				// music instead.
-				if(game.define.GAME_STATE.CURRENT_STATE == 1) {
+				if(game.define.GAME_STATE.CURRENT_STATE == game.define.GAME_STATE.INGAME) {
 					AudioController.Stop(SOUND_TYPE.INGAME_BGM);
 				} else {
 					AudioController.Stop (SOUND_TYPE.LOBBY_BGM);
@@ -52,7 +52,7 @@ public partial class scPopup : MonoBehaviour
 				game.define.GLOBAL_SM.BG_ON = true;
 				bgBtn[0].SetActive(false);
 				bgBtn[1].SetActive(true);
-				if(game.define.GAME_STATE.CURRENT_STATE == 1){
+				if(game.define.GAME_STATE.CURRENT_STATE == game.define.GAME_STATE.INGAME){
 					AudioController.Play(SOUND_TYPE.INGAME_BGM);
 				} else {
 					AudioController.Play (SOUND_TYPE.LOBBY_BGM);
@@ -65,7 +65,7 @@ public partial class scPopup : MonoBehaviour
 				game.define.GLOBAL_SM.BG_ON = false;
 				bgBtn[0].SetActive(true);
 				bgBtn[1].SetActive(false);
-				if(game.define.GAME_STATE.CURRENT_STATE == 1) {
+				if(game.define.GAME_STATE.CURRENT_STATE == game.define.GAME_STATE.INGAME) {
 					AudioController.Stop(SOUND_TYPE.INGAME_BGM);
 				} else {
 					AudioController.Stop (SOUND_TYPE.LOBBY_BGM);
@@ -76,7 +76,7 @@ public partial class scPopup : MonoBehaviour
 				game.define.GLOBAL_SM.BG_ON = true;
 				bgBtn[0].SetActive(false);
 				bgBtn[1].SetActive(true);
-				if(game.define.GAME_STATE.CURRENT_STATE == 1){
+				if(game.define.GAME_STATE.CURRENT_STATE == game.define.GAME_STATE.INGAME){
 					AudioController.Play(SOUND_TYPE.INGAME_BGM);
 				} else {
 					AudioController.Play (SOUND_TYPE.LOBBY_BGM);
@@ -178,7 +178,7 @@ public partial class scPopup : MonoBehaviour
 				}
 			}
 
-			game.define.GAME_STATE.CURRENT_STATE = 4;
+			game.define.GAME_STATE.CURRENT_STATE = (int)game.define.GAME_STATE.eSTATE.PAUSE;
 			game.define.GLOBAL_SM.bLoadingScene = true;
 			Game.b_retry = false;
 			// The mission state is stored before TestQuit so the result screen can read it after
@@ -222,7 +222,7 @@ public partial class scPopup : MonoBehaviour
 			// is deducted.
 			if (totalPrice < 0)
 			{
-				game.define.GAME_STATE.CURRENT_STATE = 4;
+				game.define.GAME_STATE.CURRENT_STATE = (int)game.define.GAME_STATE.eSTATE.PAUSE;
 				game.define.GLOBAL_SM.bLoadingScene = true;
 				game.define.GLOBAL_SM.Mission_Result = Game.C_missionInfoWindow.getMissionState ();
 				Game.TestQuit ();
@@ -291,7 +291,7 @@ public partial class scPopup : MonoBehaviour
 				game.define.GLOBAL_SM.coinCnt -= minishop_price[suggestion_item_sel + 1];
 				// The lobby coin label is refreshed only outside the game state. In-game, the
 				// coins are shown elsewhere.
-				if(game.define.GAME_STATE.CURRENT_STATE != 1) {
+				if(game.define.GAME_STATE.CURRENT_STATE != game.define.GAME_STATE.INGAME) {
 					scLobby.setCoin(game.define.GLOBAL_SM.coinCnt);
 				}
 				gotoGame();

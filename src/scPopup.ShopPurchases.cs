@@ -474,7 +474,7 @@ public partial class scPopup : MonoBehaviour {
 		switch(_type1)
 		{
 		case 0:		// coin buy
-			if(game.define.GAME_STATE.CURRENT_STATE != 1)
+			if(game.define.GAME_STATE.CURRENT_STATE != game.define.GAME_STATE.INGAME)
 			{
 				scLobby.setCoin(game.define.GLOBAL_SM.coinCnt);
 				scLobby.setJewel(EncryptedPlayerPrefs.decodingInt (game.define.GLOBAL_SM.jewelCnt));
@@ -643,7 +643,7 @@ public partial class scPopup : MonoBehaviour {
 				{
 					Game.b_GameStop = false;
 					Game.C_messageWindow.C_messageContinue.onTryBomb();
-					if(game.define.GAME_STATE.CURRENT_STATE == 7) {
+					if(game.define.GAME_STATE.CURRENT_STATE == game.define.GAME_STATE.MESSAGECHANCEBOMB) {
 						Game.C_messageWindow.C_messageContinue.closePopup();
 						Game.background_black.SetActive(false);
 					}
@@ -674,11 +674,11 @@ public partial class scPopup : MonoBehaviour {
 				}
 				if(!game.define.GLOBAL_SM.bLogin)
 				{
-					if(game.define.GAME_STATE.CURRENT_STATE == 6)
+					if(game.define.GAME_STATE.CURRENT_STATE == game.define.GAME_STATE.MESSAGECONTINUE)
 					{
 						Game.C_messageWindow.C_messageContinue.closePopup();
 					}
-					else if(game.define.GAME_STATE.CURRENT_STATE == 7)
+					else if(game.define.GAME_STATE.CURRENT_STATE == game.define.GAME_STATE.MESSAGECHANCEBOMB)
 					{
 						Game.C_messageWindow.C_messageContinue.closePopup();
 					}
@@ -709,8 +709,8 @@ public partial class scPopup : MonoBehaviour {
 			game.define.GLOBAL_SM.coinCnt = game.define.GLOBAL_SM.coinCnt + _coin;
 			c_data.saveLocalGameData();
 		}
-		if(game.define.GAME_STATE.CURRENT_STATE != 1 && game.define.GAME_STATE.CURRENT_STATE != 6
-		   && game.define.GAME_STATE.CURRENT_STATE != 7 && game.define.GAME_STATE.CURRENT_STATE != 5)
+		if(game.define.GAME_STATE.CURRENT_STATE != game.define.GAME_STATE.INGAME && game.define.GAME_STATE.CURRENT_STATE != game.define.GAME_STATE.MESSAGECONTINUE
+		   && game.define.GAME_STATE.CURRENT_STATE != game.define.GAME_STATE.MESSAGECHANCEBOMB && game.define.GAME_STATE.CURRENT_STATE != game.define.GAME_STATE.NODROP)
 		{
 			scLobby.setJewel(EncryptedPlayerPrefs.decodingInt (game.define.GLOBAL_SM.jewelCnt));
 			scLobby.setCoin(game.define.GLOBAL_SM.coinCnt);

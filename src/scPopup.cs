@@ -74,7 +74,7 @@ public partial class scPopup : MonoBehaviour {
         // rate. In game, the hint changes frame every 30 Update calls. In the lobby, it toggles
         // every 20 calls.
         if (GLOBAL_SM.popup_idx == GAME_STATE.POPUP_TUTORIAL_HELP) {
-            if (GAME_STATE.CURRENT_STATE == 1) {//ingame
+            if (GAME_STATE.CURRENT_STATE == GAME_STATE.INGAME) {//ingame
                 tuto_cnt++;
                 if (tuto_cnt % 30 == 0) {
                     if (Tutorial_help[2].activeSelf) {//애니멘이션
@@ -540,8 +540,8 @@ public partial class scPopup : MonoBehaviour {
             }
             // States 1, 5, 6 and 7 use the in-game top bar. All other states update the lobby
             // display.
-            if (GAME_STATE.CURRENT_STATE != 1 && GAME_STATE.CURRENT_STATE != 6
-                && GAME_STATE.CURRENT_STATE != 7 && GAME_STATE.CURRENT_STATE != 5
+            if (GAME_STATE.CURRENT_STATE != GAME_STATE.INGAME && GAME_STATE.CURRENT_STATE != GAME_STATE.MESSAGECONTINUE
+                && GAME_STATE.CURRENT_STATE != GAME_STATE.MESSAGECHANCEBOMB && GAME_STATE.CURRENT_STATE != GAME_STATE.NODROP
                                 ) {
                 scLobby.setJewel(EncryptedPlayerPrefs.decodingInt(GLOBAL_SM.jewelCnt));
             } else {
