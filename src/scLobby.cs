@@ -917,39 +917,38 @@ public class scLobby : MonoBehaviour {
     }
     /// <summary>
     /// Resends the last request after a connection retry by raising its flag again, so Update sends
-    /// it on a later frame. Types 12 and 13 send their request here directly. The case numbers must
-    /// equal the GAME_STATE.NETWORK_* values stored in retry_type before each send. It returns
+    /// it on a later frame. The box and the ranking coin send their request here directly. It returns
     /// false when handled, which clears bRetry_net. It returns true for any other type, and while
     /// bRetry_net stays true the rest of Update, touch included, does not run.
     /// </summary>
     private bool retryNet() {
 		switch (GLOBAL_SM.retry_type) {
-		case 4:
+		case GAME_STATE.NETWORK_SEND_KEY:
 			GLOBAL_SM.networkSendKeyFlag = true;
 			break;
-		case 5:
+		case GAME_STATE.NETWORK_SEND_LIFE:
 			GLOBAL_SM.networkSendLifeFlag = true;
 			break;
-		case 6:
+		case GAME_STATE.NETWORK_REQ_LIFE:
 			GLOBAL_SM.networkRequestLifeFlag = true;
 			break;
-		case 7:
+		case GAME_STATE.NETWORK_REQ_KEY:
 			GLOBAL_SM.networkRequestKeyFlag = true;
 			break;
-		case 8:
+		case GAME_STATE.NETWORK_SEND_BOOSTER:
 			GLOBAL_SM.networkBoosterFlag = true;
 			break;
-		case 9:
+		case GAME_STATE.NETWORK_REQ_BOOSTER:
 			GLOBAL_SM.networkBoosterRequestFlag = true;
 			break;
-		case 10:
+		case GAME_STATE.NETWORK_INVITE:
 			GLOBAL_SM.networkInviteFlag = true;
 			break;
-		case 11:
+		case GAME_STATE.NETWORK_HELP:
 			GLOBAL_SM.networkGameHelpFlag = true;
 			break;
 		// Opens again the box whose kid was kept in tbox_kid when the first attempt was made.
-		case 12:
+		case GAME_STATE.NETWORK_TBOX:
 		{
 			Dictionary<string, string> post = new Dictionary<string, string>();
 			if(GLOBAL_SM.NETWORK_KEY_OR != null) post.Add("signed_key", GLOBAL_SM.NETWORK_KEY_OR );
@@ -963,7 +962,7 @@ public class scLobby : MonoBehaviour {
                 tBoxPOST(URL.OPEN_TBOX, post);
 		}
 			break;
-		case 13:
+		case GAME_STATE.NETWORK_RANKCOIN:
 			
 			Dictionary<string, string> post2 = new Dictionary<string, string>();
 			if(GLOBAL_SM.NETWORK_KEY_OR != null) post2.Add("signed_key", GLOBAL_SM.NETWORK_KEY_OR );

@@ -42,16 +42,16 @@ public class scVersionCheck : MonoBehaviour
 
         switch (GLOBAL_SM.retry_type)
         {
-            // Only retry_type 22 triggers a resend here; any other value returns true and leaves
+            // Only the version check is sent again here; any other value returns true and leaves
             // the retry flag set.
-            case 22:
+            case GAME_STATE.NETWORK_VERSION_CHECK:
                 {
                     this.c_pop.GetComponent<scPopup>().setLoading(true);
 
                     // Mirrors VersionCheck: the attempt is counted and retry_type set before
                     // sending, so a failure in the reply handler retries this same request.
                     GLOBAL_SM.nVersionChekCount++;
-                    GLOBAL_SM.retry_type = (int)GAME_STATE.NETWORK_VERSION_CHECK;
+                    GLOBAL_SM.retry_type = GAME_STATE.NETWORK_VERSION_CHECK;
 
                     Dictionary<string, string> dicPost = new Dictionary<string, string>();
 
@@ -102,7 +102,7 @@ public class scVersionCheck : MonoBehaviour
         this.c_pop.GetComponent<scPopup>().setLoading(true);
 
         GLOBAL_SM.nVersionChekCount++;
-        GLOBAL_SM.retry_type = (int)GAME_STATE.NETWORK_VERSION_CHECK;
+        GLOBAL_SM.retry_type = GAME_STATE.NETWORK_VERSION_CHECK;
 
         Dictionary<string, string> dicPost = new Dictionary<string, string>();
 
@@ -171,7 +171,7 @@ public class scVersionCheck : MonoBehaviour
 
             // Only a GAME_VERSION_ZERO result keeps the update popup open; any other result closes
             // it and moves on.
-            if (GLOBAL_SM.Version_Update_Check == (int)GAME_STATE.GAME_VERSION_ZERO)
+            if (GLOBAL_SM.Version_Update_Check == GAME_STATE.GAME_VERSION_ZERO)
             {
                 this.c_pop.GetComponent<scPopup>().DrawVersionCheck();
             }
@@ -208,7 +208,7 @@ public class scVersionCheck : MonoBehaviour
             GLOBAL_SM.bConnect = false;
             GLOBAL_SM.bConnectInit = false;
 
-            if (GLOBAL_SM.Version_Update_Check == (int)GAME_STATE.GAME_VERSION_ZERO)
+            if (GLOBAL_SM.Version_Update_Check == GAME_STATE.GAME_VERSION_ZERO)
             {
                 this.c_pop.GetComponent<scPopup>().DrawVersionCheck();
             }
@@ -258,6 +258,6 @@ public class scVersionCheck : MonoBehaviour
     {
         this.c_pop.GetComponent<scPopup>().ClosePopup();
         GLOBAL_SM.bVersionCheck = false;
-        GLOBAL_SM.retry_type = (int)GAME_STATE.NETWORK_LOGIN;
+        GLOBAL_SM.retry_type = GAME_STATE.NETWORK_LOGIN;
     }
 }
