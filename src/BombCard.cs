@@ -90,7 +90,7 @@ public class BombCard : CardData
 			_SoldierAni	= SoldierAniPrefab.GetComponent<SmoothMoves.BoneAnimation>();
 			_SoldierAni.CrossFade("e_bomm_line");
 			_SoldierAni.transform.parent = Game.spMapCards[Game.getcard(m_posX, m_posY, m_posZ)].transform;
-			_SoldierAni.transform.localPosition = new Vector3(0f - 0.5f, 3f, 0f - 0.35f);
+			_SoldierAni.transform.localPosition = new Vector3(-0.5f, 3f, -0.35f);
 			_SoldierAni.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 			_SoldierAni["e_bomm_line"].speed = 0f;
 		}
@@ -126,7 +126,7 @@ public class BombCard : CardData
 					_bombEffect = bombEffect.GetComponent<SmoothMoves.BoneAnimation>();
 					_bombEffect.CrossFade("e_bomm");
 					_bombEffect.transform.parent = Game.spMapCards[Game.getcard(m_posX,m_posY,m_posZ)].transform;
-					_bombEffect.transform.localPosition = new Vector3(0f, 0f, 0f - 0.5f);
+					_bombEffect.transform.localPosition = new Vector3(0f, 0f, -0.5f);
 
 					// Animation Delegate Regist
 					_bombEffect.RegisterUserTriggerDelegate(LiveUserTriggerBomb);

@@ -94,7 +94,7 @@ public class BrushCard : CardData
 					_SoldierAni	= SoldierAniPrefab.GetComponent<SmoothMoves.BoneAnimation>();
 					_SoldierAni.CrossFade("obstacle_brush_all");
 					_SoldierAni.transform.parent = Game.spMapCards[_index].transform;
-					_SoldierAni.transform.localPosition = new Vector3(0f, 3f, 0f - 0.5f);
+					_SoldierAni.transform.localPosition = new Vector3(0f, 3f, -0.5f);
 					_SoldierAni.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 					_SoldierAni.RegisterUserTriggerDelegate(LiveUserTriggerbrush);
 					_SoldierAni.RegisterColliderTriggerDelegate(LiveColliderTrigger);
@@ -161,7 +161,7 @@ public class BrushCard : CardData
 				_SoldierAni	= SoldierAniPrefab.GetComponent<SmoothMoves.BoneAnimation>();
 				_SoldierAni.CrossFade("obstacle_brush_all");
 				_SoldierAni.transform.parent = Game.spMapCards[_index].transform;
-				_SoldierAni.transform.localPosition = new Vector3(0f, 3f, 0f - 0.5f);
+				_SoldierAni.transform.localPosition = new Vector3(0f, 3f, -0.5f);
 				_SoldierAni.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 
 				// Animation Delegate Regist
